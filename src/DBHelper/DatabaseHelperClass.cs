@@ -24,6 +24,7 @@ namespace DBHelper
         {
             // Tables and the first tblScore row are only created when the file is absent; an
             // existing file is left as it is, even if a table is missing.
+            Directory.CreateDirectory(Path.GetDirectoryName(DB_PATH));
             if (!File.Exists(DB_PATH))
             {
                 using (var db = new SQLiteConnection(DB_PATH))

@@ -40,7 +40,7 @@ namespace Panda_Farm_Android
                 _instance = this;
             }
             
-            Panda_Farm_Android.DBHelper.DatabaseHelperClass dbmanager = new DBHelper.DatabaseHelperClass();
+            DBHelper.DatabaseHelperClass dbmanager = new DBHelper.DatabaseHelperClass();
             dbmanager.CreateDatabase();
 
             var x = new Shared.Start();

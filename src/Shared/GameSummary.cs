@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -113,7 +112,7 @@ namespace Shared
 				}
 
 				DBHelper.DatabaseHelperClass dB = new DBHelper.DatabaseHelperClass();
-				DBHelper.tblStar tbl = dB.ReadLevelInfo(1000 + GamePlay.levelNumber);
+				DBHelper.tblStar tbl = dB.ReadLevelInfo(GamePlay.levelNumber);
 
 				starCount = GamePlay.starCount;
 				currentScore = GamePlay.levelScore;
@@ -123,7 +122,7 @@ namespace Shared
 				}
 				_coins.Clear();
 				coinCount = MainPage.TotalCoins - coin_given;
-				if (screenManager.screen_orientation == ScreenManager.Orientation.Portraitwise)
+				if (screenManager.screen_orientation == ScreenManager.Orientation.Portrait)
 				{
 					for (int i = 0; i < coin_given; i++)
 					{

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using Penguin_Rescue;
 using TweenEngine;
 using Toy_Blast;
+using SpineAnimation = Penguin_Rescue.SpineAnimation;
 
 namespace Shared
 {
@@ -937,7 +938,7 @@ namespace Shared
             //Start Button
 
             spriteBatch.Draw(_textures[10], new Vector2(_close_button_position.X, _close_button_position.Y) + _tweenObject.Location, Color.White);
-            spriteBatch.Draw(Toy_Blast.MainPage.Instance.button, new Vector2(Device_Width / 2, play_button_y) + _tweenObject.Location, null, Color.White, 0, new Vector2(Toy_Blast.MainPage.Instance.button.Width / 2, Toy_Blast.MainPage.Instance.button.Height / 2), _scale_button);
+            spriteBatch.Draw(MainPage.Instance.button, new Vector2(Device_Width / 2, play_button_y) + _tweenObject.Location, null, Color.White, 0, new Vector2(MainPage.Instance.button.Width / 2, MainPage.Instance.button.Height / 2), _scale_button);
         }
         /// <summary>
         /// Opens the pre-level panel for the current level once, on the first frame after the
@@ -1008,8 +1009,8 @@ namespace Shared
                                 if (isPlayScreen)
                                 {
                                     // The play button's tap box follows its current pulsing scale.
-                                    int w = (int)(Toy_Blast.MainPage.Instance.button.Width * _scale_button);
-                                    int h = (int)(Toy_Blast.MainPage.Instance.button.Height * _scale_button);
+                                    int w = (int)(MainPage.Instance.button.Width * _scale_button);
+                                    int h = (int)(MainPage.Instance.button.Height * _scale_button);
                                     if (screenManager.checkPoints(new Rectangle((Device_Width - w) / 2, play_button_y - h / 2, w, h)))
                                     {
                                         AudioManager.PlaySound("click");

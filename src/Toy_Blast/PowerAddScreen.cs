@@ -3,7 +3,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
@@ -179,7 +178,7 @@ namespace Toy_Blast
                                             // Bomb (6) goes to index 1.
                                             LevelPage.Instance._power_count[_selected_power - 5] +=3;
                                             MainPage.TotalCoins-=_power_rate[_selected_power];
-                                            MainPage.UpdateDatabaseInfo(_selected_power - 5, LevelPage.Instance._power_count[_selected_power - 5],3);
+                                            MainPage.UpdateDatabaseInfo(_selected_power - 5, LevelPage.Instance._power_count[_selected_power - 5], 3, 0);
                                             // Saves the new balance through the same helper, with
                                             // 5 as the power argument and the balance as the
                                             // value.
