@@ -89,7 +89,7 @@ namespace Penguin_Rescue
             _screen.skeletonRenderer.Draw(this.skeleton);
             _screen.skeletonRenderer.End();
 
-            Matrix view = _screen._camera.GetViewMatrix(Vector2.Zero);
+            Matrix view = _screen._camera.GetViewMatrix(default);
 
             spriteBatch.Begin(SpriteSortMode.Deferred,
                             null,

@@ -147,7 +147,7 @@ namespace Shared
             screenManager.skeletonRenderer.Begin();
             screenManager.skeletonRenderer.Draw(skeleton);
             screenManager.skeletonRenderer.End();
-            Matrix _trans = screenManager._camera.GetViewMatrix(Vector2.Zero);
+            Matrix _trans = screenManager._camera.GetViewMatrix(default);
             spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, _trans);
 
 
