@@ -122,9 +122,9 @@ namespace Toy_Blast.Code_Files.Fixed_Items
                     Image.setPosition(Fixed_position.X-7f, Fixed_position.Y);
                     Timeline.createParallel()
                         .beginParallel()
-                        .push(Tween.to(_nut, TweenAccesors.SCALE, 1f).ease(TweenEquations.easeOutElastic).target(0.32f, 0.32f))
-                        .push(Tween.to(_nut, TweenAccesors.POSITION, 1f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X - 11.25f, Fixed_position.Y + 5f))
-                        .push(Tween.to(Image, TweenAccesors.POSITION, 1f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X, Fixed_position.Y)).start(GamePlay.Instance.screenManager.tweenManager);
+                        .push(Tween.to(_nut, TweenEngine.TweenAccesors.SCALE, 1f).ease(TweenEquations.easeOutElastic).target(0.32f, 0.32f))
+                        .push(Tween.to(_nut, TweenEngine.TweenAccesors.POSITION, 1f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X - 11.25f, Fixed_position.Y + 5f))
+                        .push(Tween.to(Image, TweenEngine.TweenAccesors.POSITION, 1f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X, Fixed_position.Y)).start(GamePlay.Instance.screenManager.tweenManager);
                 }
                 else if (Matrix_value == "Fixed_Canon_Two")
                 {
@@ -132,9 +132,9 @@ namespace Toy_Blast.Code_Files.Fixed_Items
                     Image.setPosition(Fixed_position.X - 7f, Fixed_position.Y);
                     Timeline.createParallel()
                         .beginParallel()
-                        .push(Tween.to(_nut, TweenAccesors.SCALE, 1f).ease(TweenEquations.easeOutElastic).target(0.32f, 0.32f))
-                        .push(Tween.to(_nut, TweenAccesors.POSITION, 1f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X + 9.5f, Fixed_position.Y + 5f))
-                        .push(Tween.to(Image, TweenAccesors.POSITION, 1f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X, Fixed_position.Y)).start(GamePlay.Instance.screenManager.tweenManager);
+                        .push(Tween.to(_nut, TweenEngine.TweenAccesors.SCALE, 1f).ease(TweenEquations.easeOutElastic).target(0.32f, 0.32f))
+                        .push(Tween.to(_nut, TweenEngine.TweenAccesors.POSITION, 1f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X + 9.5f, Fixed_position.Y + 5f))
+                        .push(Tween.to(Image, TweenEngine.TweenAccesors.POSITION, 1f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X, Fixed_position.Y)).start(GamePlay.Instance.screenManager.tweenManager);
                 }
                 else if (Matrix_value == "Fixed_Canon_Three")
                 {
@@ -143,9 +143,9 @@ namespace Toy_Blast.Code_Files.Fixed_Items
                     // The third stage uses a 0.5 s animation instead of 1 s.
                     Timeline.createParallel()
                         .beginParallel()
-                        .push(Tween.to(_nut, TweenAccesors.SCALE, 0.5f).ease(TweenEquations.easeOutElastic).target(0.32f, 0.32f))
-                        .push(Tween.to(_nut, TweenAccesors.POSITION, 0.5f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X - 1f, Fixed_position.Y + 8f))
-                        .push(Tween.to(Image, TweenAccesors.POSITION, 0.5f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X, Fixed_position.Y)).start(GamePlay.Instance.screenManager.tweenManager);
+                        .push(Tween.to(_nut, TweenEngine.TweenAccesors.SCALE, 0.5f).ease(TweenEquations.easeOutElastic).target(0.32f, 0.32f))
+                        .push(Tween.to(_nut, TweenEngine.TweenAccesors.POSITION, 0.5f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X - 1f, Fixed_position.Y + 8f))
+                        .push(Tween.to(Image, TweenEngine.TweenAccesors.POSITION, 0.5f).ease(TweenEquations.easeOutElastic).target(Fixed_position.X, Fixed_position.Y)).start(GamePlay.Instance.screenManager.tweenManager);
                 }
                 // Mark the cell as touched and return true so the caller knows this obstacle
                 // handled the hit.

@@ -80,7 +80,7 @@ namespace Toy_Blast.Code_Files.Fixed_Items
                     // Drop the pad 8 px, then bounce it 15 px up, leaving it 7 px above where it
                     // started.
                     Image.setPosition(Image.getPosition().X, Image.getPosition().Y + 8f);
-                    Tween.to(Image, TweenAccesors.POSITION,1f).ease(TweenEquations.easeOutBounce).target(Image.getPosition().X, Image.getPosition().Y - 15f).start(GamePlay.Instance.screenManager.tweenManager);
+                    Tween.to(Image, TweenEngine.TweenAccesors.POSITION,1f).ease(TweenEquations.easeOutBounce).target(Image.getPosition().X, Image.getPosition().Y - 15f).start(GamePlay.Instance.screenManager.tweenManager);
                 }
                 else if (Matrix_value == "Fixed_LaunchPad_Two")
                 {
@@ -88,7 +88,7 @@ namespace Toy_Blast.Code_Files.Fixed_Items
                     Image.setPosition(Image.getPosition().X, Image.getPosition().Y + 4f);
                     // A 4 px, 0.1 s yo-yo shake repeated 1000 times keeps the pad shaking.
                     // Update's killTarget stops it at launch.
-                    Tween.to(Image, TweenAccesors.POSITION, 0.1f).ease(TweenEquations.easeNone).target(Image.getPosition().X, Image.getPosition().Y-4f).repeatYoyo(1000,0f).start(GamePlay.Instance.screenManager.tweenManager);
+                    Tween.to(Image, TweenEngine.TweenAccesors.POSITION, 0.1f).ease(TweenEquations.easeNone).target(Image.getPosition().X, Image.getPosition().Y-4f).repeatYoyo(1000,0f).start(GamePlay.Instance.screenManager.tweenManager);
                 }
                 else if (Matrix_value == "Fixed_LaunchPad_Three")
                 {
@@ -109,7 +109,7 @@ namespace Toy_Blast.Code_Files.Fixed_Items
             Generate_Rocket_Toy();
             // The rocket travels for 2 s through a waypoint 200 px above the pad, which gives it
             // an arc, and ends at the chosen cell centre.
-            Tween.to(Image, TweenAccesors.POSITION, 2f).ease(TweenEquations.easeOutCubic).target(GamePlay.leftGap + _final_col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + _final_row * GamePlay.imageHeight + GamePlay.imageHeight / 2).waypoint(Image.getPosition().X, Image.getPosition().Y - 200f).start(GamePlay.Instance.screenManager.tweenManager);
+            Tween.to(Image, TweenEngine.TweenAccesors.POSITION, 2f).ease(TweenEquations.easeOutCubic).target(GamePlay.leftGap + _final_col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + _final_row * GamePlay.imageHeight + GamePlay.imageHeight / 2).waypoint(Image.getPosition().X, Image.getPosition().Y - 200f).start(GamePlay.Instance.screenManager.tweenManager);
         }
 
         public void Generate_Rocket_Toy()
