@@ -115,6 +115,14 @@ namespace Toy_Blast
         }
         private void UpdateDatabaseInfo(int power, int updatedValue)
         {
+            try
+            {
+                DBHelper.DatabaseHelperClass helper = new DBHelper.DatabaseHelperClass();
+                helper.UpdatePowerInfo(power, 2, updatedValue + "", MainPage.TotalCoins + "");
+            }
+            catch
+            {
+            }
         }
         public override void Draw(GameTime gameTime)
         {

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using Microsoft.Xna.Framework;
+using Shared;
+
+namespace Toy_Blast
+{
+    /// <summary>
+    /// The level data, read once from Content/levels.json: one object per level with its moves,
+    /// the colours in play, the targets as [code, count(, rotor leaves)], the score of each star,
+    /// an optional spawn pool, and the board as rows of cells. A cell is a colour digit (0 picks
+    /// one of the level's colours) or an item name such as Fixed_Ice. Levels past the last one
+    /// repeat the file's levels in order.
+    /// </summary>
+    class LevelMatrix
+    {
+        static LevelMatrix _instance;
+        List<JsonElement> _levels = new List<JsonElement>();
+
+        public static LevelMatrix Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = new LevelMatrix();
+                }
+                return _instance;
+            }
+        }
+
+        private LevelMatrix()
+        {
+            using (Stream stream = TitleContainer.OpenStream(Path.Combine("Content", "levels.json")))
+            {
+                foreach (JsonElement level in JsonDocument.Parse(stream).RootElement.EnumerateArray())
+                {
+                    _levels.Add(level);
+                }
+            }
+        }
+
+        public int Count
+        {
+            get { return _levels.Count; }
+        }
+
+        public JsonElement Data(int levelNumber)
+        {
+            return _levels[(levelNumber - 1) % _levels.Count];
+        }
+
+        /// <summary>
+        /// Leaves the board describing the level: its matrices, moves, targets, colours and spawn
+        /// pool. The board's own per-level state is reset by GamePlay.Initialize beforehand.
+        /// </summary>
+        public void Level(int levelNumber)
+        {
+            JsonElement level = Data(levelNumber);
+            GamePlay board = GamePlay.Instance;
+
+            board._initial_indexes.Clear();
+            foreach (JsonElement color in level.GetProperty("colors").EnumerateArray())
+            {
+                board._initial_indexes.Add(color.GetInt32().ToString());
+            }
+            board._crystal_indexes.Clear();
+            board._crystal_indexes.AddRange(board._initial_indexes);
+            board._random_indexes.Clear();
+            foreach (string color in board._initial_indexes)
+            {
+                board._random_indexes.Add("Move_Block" + color);
+            }
+            JsonElement spawn;
+            if (level.TryGetProperty("spawn", out spawn))
+            {
+                foreach (JsonElement name in spawn.EnumerateArray())
+                {
+                    board._random_indexes.Add(name.GetString());
+                }
+            }
+
+            JsonElement[] cells = new List<JsonElement>(level.GetProperty("cells").EnumerateArray()).ToArray();
+            GamePlay.rows = cells.Length;
+            GamePlay.cols = cells[0].GetString().Split(' ', StringSplitOptions.RemoveEmptyEntries).Length;
+            board.Create_Matrices();
+            for (int row = 0; row < GamePlay.rows; row++)
+            {
+                string[] line = cells[row].GetString().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                for (int col = 0; col < GamePlay.cols; col++)
+                {
+                    GamePlay._matrix[row, col] = Cell_Value(line[col], board);
+                }
+            }
+
+            GamePlay.moves = level.GetProperty("moves").GetInt32();
+            int star = 0;
+            foreach (JsonElement score in level.GetProperty("stars").EnumerateArray())
+            {
+                board._star_scores[star++] = score.GetInt32();
+            }
+            board._list_of_target.Clear();
+            foreach (JsonElement target in level.GetProperty("targets").EnumerateArray())
+            {
+                int leaf = target.GetArrayLength() > 2 ? target[2].GetInt32() : 0;
+                board._list_of_target.Add(new Target(target[0].GetInt32(), target[1].GetInt32(), board._list_of_target.Count, leaf));
+            }
+        }
+
+        static string Cell_Value(string cell, GamePlay board)
+        {
+            if (cell == "0")
+            {
+                return "Move_Block" + board._initial_indexes[MainPage.ran.Next(0, board._initial_indexes.Count)];
+            }
+            if (cell.Length == 1 && char.IsDigit(cell[0]))
+            {
+                return "Move_Block" + cell;
+            }
+            return cell;
+        }
+    }
+}
