@@ -16,7 +16,7 @@ namespace DBHelper
     /// </summary>
     public class DatabaseHelperClass
     {
-         public static string DB_PATH = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "db.sqlite");
+         public static string DB_PATH = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.Create), "db.sqlite");
 
         SQLiteConnection dbConn;
 
@@ -24,7 +24,6 @@ namespace DBHelper
         {
             // Tables and the first tblScore row are only created when the file is absent; an
             // existing file is left as it is, even if a table is missing.
-            Directory.CreateDirectory(Path.GetDirectoryName(DB_PATH));
             if (!File.Exists(DB_PATH))
             {
                 using (var db = new SQLiteConnection(DB_PATH))

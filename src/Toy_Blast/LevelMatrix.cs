@@ -59,7 +59,7 @@ namespace Toy_Blast
         public void Level(int levelNumber)
         {
             JsonElement level = Data(levelNumber);
-            GamePlay board = GamePlay.Instance;
+            Code_Files.GamePlay board = GamePlay.Instance;
 
             board._initial_indexes.Clear();
             foreach (JsonElement color in level.GetProperty("colors").EnumerateArray())
@@ -109,7 +109,7 @@ namespace Toy_Blast
             }
         }
 
-        static string Cell_Value(string cell, GamePlay board)
+        static string Cell_Value(string cell, Code_Files.GamePlay board)
         {
             if (cell == "0")
             {

@@ -191,7 +191,7 @@ namespace Toy_Blast.Code_Files
             {
                 _listof_toys.Add(new GamePets(pet));
             }
-            _rope_burn = new SuperNova_Particle_Effect("bomb_rope", Vector2.Zero);
+            _rope_burn = new SuperNova_Particle_Effect("bomb_rope", Microsoft.Xna.Framework.Vector2.Zero);
             base.LoadContent();
         }
 
@@ -949,13 +949,13 @@ namespace Toy_Blast.Code_Files
             for (int i = 0; i < _list_of_target.Count; i++)
             {
                 _list_of_target[i].Draw(spriteBatch);
-                spriteBatch.DrawString(gameFont, _list_of_target[i].Level_display_count + "", _list_of_target[i].position + new Vector2(12, 4), Color.White, 0, Vector2.Zero, 0.45f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(gameFont, _list_of_target[i].Level_display_count + "", _list_of_target[i].position + new Vector2(12, 4), Color.White, 0, Microsoft.Xna.Framework.Vector2.Zero, 0.45f, SpriteEffects.None, 0);
             }
             string movesText = moves + "";
-            spriteBatch.DrawString(gameFont, "Moves", new Vector2(bar_left + 70, 12), Color.White, 0, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(gameFont, movesText, new Vector2(bar_left + 100 - gameFont.MeasureString(movesText).X * 0.45f, 40), Color.Yellow, 0, Vector2.Zero, 0.9f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(gameFont, "Level " + levelNumber, new Vector2(bar_left, 88), Color.White, 0, Vector2.Zero, 0.4f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(gameFont, levelScore + "", new Vector2(bar_left + 130, 88), Color.White, 0, Vector2.Zero, 0.4f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(gameFont, "Moves", new Vector2(bar_left + 70, 12), Color.White, 0, Microsoft.Xna.Framework.Vector2.Zero, 0.5f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(gameFont, movesText, new Vector2(bar_left + 100 - gameFont.MeasureString(movesText).X * 0.45f, 40), Color.Yellow, 0, Microsoft.Xna.Framework.Vector2.Zero, 0.9f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(gameFont, "Level " + levelNumber, new Vector2(bar_left, 88), Color.White, 0, Microsoft.Xna.Framework.Vector2.Zero, 0.4f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(gameFont, levelScore + "", new Vector2(bar_left + 130, 88), Color.White, 0, Microsoft.Xna.Framework.Vector2.Zero, 0.4f, SpriteEffects.None, 0);
             spriteBatch.Draw(screenManager.blank, new Rectangle((int)bar_left, (int)bar_top, (int)bar_total_width, 12), Color.Black * 0.6f);
             spriteBatch.Draw(screenManager.blank, new Rectangle((int)bar_left, (int)bar_top, (int)bar_length, 12), Color.Gold);
             for (int star = 0; star < 3 && _star_scores[2] > 0; star++)
@@ -965,7 +965,7 @@ namespace Toy_Blast.Code_Files
             if (screenManager.Is_Any_Vidoe_Ad_Available() && _video_ad != null)
             {
                 _video_ad.Draw(gameTime, spriteBatch, screenManager);
-                spriteBatch.DrawString(gameFont, "+" + extra_moves + " moves", new Vector2(Device_Width - 100, 130), Color.White, 0, Vector2.Zero, 0.4f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(gameFont, "+" + extra_moves + " moves", new Vector2(Device_Width - 100, 130), Color.White, 0, Microsoft.Xna.Framework.Vector2.Zero, 0.4f, SpriteEffects.None, 0);
             }
             Draw_Tools();
         }
