@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using Panda_Farm_Android;
+using Shared;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// One running game for all tests, started as Activity1.OnCreate starts it (database, game,
+    /// Facebook), with its save in a fresh home folder; frames are run one at a time instead of
+    /// Run's loop, and taps go into the touch panel as the touch screen puts them.
+    /// </summary>
+    public sealed class GameFixture : IDisposable
+    {
+        static readonly MethodInfo addEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic,
+            new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2), typeof(bool) });
+        public readonly string Home = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        internal Activity1 Activity;
+        internal Start Game;
+
+        public GameFixture()
+        {
+            Directory.CreateDirectory(Home);
+            Environment.SetEnvironmentVariable("HOME", Home);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+            Activity = new Activity1();
+            Activity1._instance = Activity;
+            new DBHelper.DatabaseHelperClass().CreateDatabase();
+            Game = new Start();
+            Activity.myfacebookvar = new FacebookIntegration(Activity);
+            Activity.myfacebookvar.FaceBookInitialization();
+            Until(() => ScreenManager.updateableGameScreen == MainPage.Instance);
+        }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Game.RunOneFrame();
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds, at most about ten seconds of them.</summary>
+        public void Until(Func<bool> condition, int maxFrames = 600)
+        {
+            for (int i = 0; i < maxFrames && !condition(); i++)
+            {
+                Game.RunOneFrame();
+            }
+            Assert.True(condition(), "the game never reached the expected state");
+        }
+
+        /// <summary>A finger down and up at a point of the 480x800 window.</summary>
+        public void Tap(float x, float y)
+        {
+            addEvent.Invoke(null, new object[] { 0, TouchLocationState.Pressed, new Vector2(x, y), true });
+            Frames(1);
+            addEvent.Invoke(null, new object[] { 0, TouchLocationState.Released, new Vector2(x, y), true });
+            Frames(2);
+        }
+
+        public void Dispose()
+        {
+            Game.Dispose();
+        }
+    }
+
+    [CollectionDefinition("game")]
+    public class GameCollection : ICollectionFixture<GameFixture>
+    {
+    }
+}
