@@ -884,7 +884,6 @@ namespace Toy_Blast.Code_Files
         public override void Draw(GameTime gameTime)
         {
             spriteBatch.Draw(screenManager.blank, new Rectangle(0, 0, Device_Width, Device_Height), new Color(40, 60, 90));
-            spriteBatch.Draw(screenManager.blank, new Rectangle(0, 0, Device_Width, 165), new Color(25, 35, 60));
             for (int row = 0; row < rows; row++)
             {
                 for (int col = 0; col < cols; col++)
@@ -944,8 +943,12 @@ namespace Toy_Blast.Code_Files
             Draw_Cell_Extras(row, col);
         }
 
+        /// <summary>
+        /// Drawn over the board's pieces, so new pieces drop in from behind it.
+        /// </summary>
         void Draw_Top_Bar(GameTime gameTime)
         {
+            spriteBatch.Draw(screenManager.blank, new Rectangle(0, 0, Device_Width, 165), new Color(25, 35, 60));
             for (int i = 0; i < _list_of_target.Count; i++)
             {
                 _list_of_target[i].Draw(spriteBatch);
@@ -960,7 +963,7 @@ namespace Toy_Blast.Code_Files
             spriteBatch.Draw(screenManager.blank, new Rectangle((int)bar_left, (int)bar_top, (int)bar_length, 12), Color.Gold);
             for (int star = 0; star < 3 && _star_scores[2] > 0; star++)
             {
-                spriteBatch.Draw(LevelPage.star[star < levelStar ? 0 : 1], Star_Position(star), null, Color.White, 0, new Vector2(LevelPage.star[0].Width / 2, LevelPage.star[0].Height / 2), 0.35f, SpriteEffects.None, 0);
+                spriteBatch.Draw(LevelPage.star[star < levelStar ? 0 : 1], Star_Position(star), null, Color.White, 0, new Vector2(LevelPage.star[0].Width / 2, LevelPage.star[0].Height / 2), 0.25f, SpriteEffects.None, 0);
             }
             if (screenManager.Is_Any_Vidoe_Ad_Available() && _video_ad != null)
             {
