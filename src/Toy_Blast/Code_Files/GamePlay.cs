@@ -389,6 +389,7 @@ namespace Toy_Blast.Code_Files
             for (int i = 0; i < _list_of_target.Count; i++)
                 _list_of_target[i].Update();
             _rope_burn.ContinuousUpdate(gameTime);
+            panda_game.Update(gameTime.ElapsedGameTime.Milliseconds);
             if (_video_ad != null)
                 _video_ad.UpdatePosition(gameTime, new Vector2(Device_Width - 55, 120));
             Update_Items(gameTime);
@@ -753,6 +754,9 @@ namespace Toy_Blast.Code_Files
             Start_Obstacles();
             Start_Items();
             Start_Specials();
+            // The board's pet idles a drawn number of loops between its reactions.
+            panda_game.SetNewSkeletonData(panda_game.ToyName());
+            panda_game.Initialize();
         }
 
         partial void Start_Obstacles();
@@ -970,6 +974,7 @@ namespace Toy_Blast.Code_Files
                 _video_ad.Draw(gameTime, spriteBatch, screenManager);
                 spriteBatch.DrawString(gameFont, "+" + extra_moves + " moves", new Vector2(Device_Width - 100, 130), Color.White, 0, Microsoft.Xna.Framework.Vector2.Zero, 0.4f, SpriteEffects.None, 0);
             }
+            panda_game.Draw(spriteBatch, 60, 150);
             Draw_Tools();
         }
         #endregion
