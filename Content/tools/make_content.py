@@ -171,6 +171,9 @@ _images.xml Carton_Back 94 94
 _images.xml Carton_Mid 94 60
 _images.xml Carton_Front 94 40
 _images.xml Easter_Egg 20 26
+_images.xml {ll,move_bomb_small}{1-6} 50 50
+_images.xml {bubble,eggbreak1,eggbreak2}{1-5} 50 50
+_images.xml color_effect{1-4} 20 20
 animation.xml videonex{1-16} 200 140
 bubble_animation.xml star{1-12} 50 50
 numbers.xml {purple,blue,green,yellow,red,orange}{0-9} 32 44
