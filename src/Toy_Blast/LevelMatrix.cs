@@ -10,9 +10,10 @@ namespace Toy_Blast
     /// <summary>
     /// The level data, read once from Content/levels.json: one object per level with its moves,
     /// the colours in play, the targets as [code, count(, rotor leaves)], the score of each star,
-    /// an optional spawn pool, and the board as rows of cells. A cell is a colour digit (0 picks
-    /// one of the level's colours) or an item name such as Fixed_Ice. Levels past the last one
-    /// repeat the file's levels in order.
+    /// an optional spawn pool, optional group sizes of the specials ("specials": rocket, bomb,
+    /// colour blast) and the in-game tool the level unlocks ("tool": 0..4), and the board as rows
+    /// of cells. A cell is a colour digit (0 picks one of the level's colours) or an item name such
+    /// as Fixed_Ice. Levels past the last one repeat the file's levels in order.
     /// </summary>
     class LevelMatrix
     {
@@ -101,6 +102,17 @@ namespace Toy_Blast
             {
                 board._star_scores[star++] = score.GetInt32();
             }
+            board._special_sizes = new int[] { 5, 7, 9 };
+            JsonElement sizes;
+            if (level.TryGetProperty("specials", out sizes))
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    board._special_sizes[i] = sizes[i].GetInt32();
+                }
+            }
+            JsonElement tool;
+            board._tool_unlock = level.TryGetProperty("tool", out tool) ? tool.GetInt32() : -1;
             board._list_of_target.Clear();
             foreach (JsonElement target in level.GetProperty("targets").EnumerateArray())
             {

@@ -351,6 +351,7 @@ namespace Toy_Blast.Code_Files
                 }
             }
             Update_Move();
+            Update_Specials();
             base.Update(gameTime);
         }
 
@@ -761,6 +762,8 @@ namespace Toy_Blast.Code_Files
         partial void Update_Items(GameTime gameTime);
         partial void Draw_Items();
         partial void Draw_Tools();
+        partial void Update_Specials();
+        partial void Draw_Specials();
         partial void Draw_Cell_Extras(int row, int col);
         partial void After_Move();
         partial void Damage_Cells(List<Point> group, string color);
@@ -906,6 +909,7 @@ namespace Toy_Blast.Code_Files
                 _list_of_new_created_blocks[i].Draw(spriteBatch, scale_for_orientation);
             for (int i = 0; i < _listOfSpecialCreate.Count; i++)
                 _listOfSpecialCreate[i].Draw(spriteBatch);
+            Draw_Specials();
             for (int i = 0; i < _supernova_particle_effects.Count; i++)
                 _supernova_particle_effects[i].Draw(spriteBatch);
             for (int i = 0; i < _listofBurst.Count; i++)
