@@ -20,19 +20,15 @@ namespace Shared
             graphics.PreferredBackBufferHeight = 800;
             graphics.SupportedOrientations = DisplayOrientation.Portrait;
             IsMouseVisible = true;
-        }
-
-        /// <summary>
-        /// The screen manager is a component, so base.Initialize loads its content before the
-        /// first screen is shown in LoadContent.
-        /// </summary>
-        protected override void Initialize()
-        {
+            // The device and the screen manager exist before the activity signs in: a sign-in
+            // kept from an earlier run can bring the profile picture before Run starts the game.
+            // The screen manager is a component, so Initialize loads its content before the
+            // first screen is shown in LoadContent.
+            graphics.ApplyChanges();
             screenManager = new ScreenManager(this);
             Components.Add(screenManager);
             // The phone's touch screen and back key (the mouse and Escape on a desktop).
             Components.Add(new MouseTouchScreen(this, screenManager.onBackKey));
-            base.Initialize();
         }
 
         protected override void LoadContent()
