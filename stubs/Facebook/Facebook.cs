@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK (Xamarin.Facebook): sign-in of the one local user; the token is kept in a file as the SDK keeps it across runs.
+// Stand-in for the Facebook SDK (Xamarin.Facebook): sign-in of the one local user on a console login page; the token is kept in a file as the SDK keeps it across runs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -120,11 +120,12 @@ namespace Xamarin.Facebook.Login
 
 namespace Xamarin.Facebook.Login.Widget
 {
-    public class LoginButton : Android.Views.View
+    public class LoginButton : Android.Views.View, IDialogInterfaceOnCancelListener
     {
+        readonly Context context;
         IFacebookCallback callback;
 
-        public LoginButton(Context context) : base(context) { }
+        public LoginButton(Context context) : base(context) { this.context = context; }
 
         public void SetReadPermissions(IList<string> permissions) { }
 
@@ -133,13 +134,23 @@ namespace Xamarin.Facebook.Login.Widget
             this.callback = callback;
         }
 
-        /// <summary>Logs in when there is no token, else logs out.</summary>
+        /// <summary>Logs out when there is a token; else the sign-in page waits for the user on the console, apart from the game.</summary>
         public override bool CallOnClick()
         {
-            if (AccessToken.CurrentAccessToken == null) LoginManager.Instance.LogIn(callback);
-            else LoginManager.Instance.LogOut();
+            if (AccessToken.CurrentAccessToken != null)
+            {
+                LoginManager.Instance.LogOut();
+                return true;
+            }
+            var page = new Android.App.AlertDialog.Builder(context).SetTitle("Facebook: log in as " + Environment.UserName + "?")
+                .SetPositiveButton("Log in", (s, e) => LoginManager.Instance.LogIn(callback))
+                .SetNegativeButton("Cancel", (s, e) => callback.OnCancel())
+                .SetOnCancelListener(this);
+            ((Android.App.Activity)context).RunOnUiThread(() => page.Show());
             return true;
         }
+
+        public void OnCancel(IDialogInterface dialog) => callback.OnCancel();
     }
 
     public class ProfilePictureView : Android.Views.View
