@@ -20,6 +20,8 @@ namespace Game.Tests
     {
         static readonly MethodInfo addEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic,
             new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2), typeof(bool) });
+        static readonly MethodInfo runQueuedGraphics = typeof(Microsoft.Xna.Framework.Game).Assembly.GetType("Microsoft.Xna.Framework.Threading")
+            .GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic);
         public readonly string Home = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         internal Activity1 Activity;
         internal Start Game;
@@ -43,6 +45,8 @@ namespace Game.Tests
             for (int i = 0; i < count; i++)
             {
                 Game.RunOneFrame();
+                // As Run's loop does after each frame: graphics work that other threads wait on.
+                runQueuedGraphics.Invoke(null, null);
             }
         }
 
@@ -51,7 +55,7 @@ namespace Game.Tests
         {
             for (int i = 0; i < maxFrames && !condition(); i++)
             {
-                Game.RunOneFrame();
+                Frames(1);
             }
             Assert.True(condition(), "the game never reached the expected state");
         }
