@@ -364,7 +364,7 @@ namespace Game.Tests
             game.Frames(2);
         }
 
-        [Fact(Skip = "GamePlay.Initialize, which the map calls for its panel, sets the touch panel to taps only")]
+        [Fact]
         public void A_vertical_drag_scrolls_the_map_up_to_its_last_level_and_back_down_to_its_start()
         {
             Open_Map(1);

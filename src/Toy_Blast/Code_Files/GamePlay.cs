@@ -241,7 +241,6 @@ namespace Toy_Blast.Code_Files
         /// </summary>
         public override void Initialize()
         {
-            myGestureType = GestureType.Tap;
             _listOfMatchedBlock.Clear();
             _list_of_new_created_blocks.Clear();
             _listOfSpecialCreate.Clear();
@@ -720,6 +719,8 @@ namespace Toy_Blast.Code_Files
             GameSummary.coin_given = 5 * levelStar;
             MainPage.TotalCoins += GameSummary.coin_given;
             MainPage.storeLevelAndTotalScore(2, MainPage.TotalCoins);
+            // The progress goes to the server too, where the player is signed in.
+            screenManager._activiy.myfacebookvar.UpdateUserData();
             GameSummary.isLevelComplete = true;
             isGameSummaryPage = true;
             screenManager.setCurrentScreen(GameSummary.Instance, true);
