@@ -11,8 +11,9 @@ namespace Toy_Blast
     /// The level data, read once from Content/levels.json: one object per level with its moves,
     /// the colours in play, the targets as [code, count(, rotor leaves)], the score of each star,
     /// an optional spawn pool, and the board as rows of cells. A cell is a colour digit (0 picks
-    /// one of the level's colours) or an item name such as Fixed_Ice. Levels past the last one
-    /// repeat the file's levels in order.
+    /// one of the level's colours) or an item name such as Fixed_Ice. Optional keys give the
+    /// rotors' leaves, the stacks' rings and the bowling pins' colour digit. Levels past the last
+    /// one repeat the file's levels in order.
     /// </summary>
     class LevelMatrix
     {
@@ -107,6 +108,10 @@ namespace Toy_Blast
                 int leaf = target.GetArrayLength() > 2 ? target[2].GetInt32() : 0;
                 board._list_of_target.Add(new Target(target[0].GetInt32(), target[1].GetInt32(), board._list_of_target.Count, leaf));
             }
+            JsonElement value;
+            board.rotor_leaves = level.TryGetProperty("leaves", out value) ? value.GetInt32() : 4;
+            board.stack_rings = level.TryGetProperty("rings", out value) ? value.GetInt32() : 3;
+            board.bowling_color = level.TryGetProperty("pins", out value) ? value.GetString() : "";
         }
 
         static string Cell_Value(string cell, Code_Files.GamePlay board)

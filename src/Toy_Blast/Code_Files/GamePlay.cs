@@ -766,10 +766,14 @@ namespace Toy_Blast.Code_Files
         partial void Damage_Cells(List<Point> group, string color);
         partial void Damage_Items(List<Point> group, string color);
 
+        /// <summary>
+        /// The items first: they take the group's colour and mark their cells touched, so the
+        /// colourless cell hits pass over them.
+        /// </summary>
         void Damage_Neighbours(List<Point> group, string color)
         {
-            Damage_Cells(group, color);
             Damage_Items(group, color);
+            Damage_Cells(group, color);
         }
 
         /// <summary>A tap on an in-game tool; true when the tap was taken.</summary>
