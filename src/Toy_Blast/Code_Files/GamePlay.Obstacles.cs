@@ -12,7 +12,7 @@ namespace Toy_Blast.Code_Files
             return false;
         }
 
-        public bool CheckSimpleBlock(int row, int col) { return false; }
+        public bool CheckSimpleBlock(int row, int col) { return _matrix[row, col].Length == 11 && Color_Of(_matrix[row, col]) > 0; }
         public void AssignRandomValue(int row, int col) { }
         public void Generate_Bubble(int row, int col, bool a) { }
         public void IceCreationComplete() { }
