@@ -107,6 +107,42 @@ namespace Toy_Blast
                 int leaf = target.GetArrayLength() > 2 ? target[2].GetInt32() : 0;
                 board._list_of_target.Add(new Target(target[0].GetInt32(), target[1].GetInt32(), board._list_of_target.Count, leaf));
             }
+
+            // How many of a spawn name may drop in, the moves a timer bomb starts with, the cells
+            // under a bubble as [row, col], the toys that drop in later and the columns they may
+            // drop into.
+            JsonElement value;
+            if (level.TryGetProperty("limits", out value))
+            {
+                foreach (JsonProperty limit in value.EnumerateObject())
+                {
+                    board._remaining_new_resource_count[limit.Name] = limit.Value.GetInt32();
+                }
+            }
+            board._bombMovesCount = level.TryGetProperty("bomb_moves", out value) ? value.GetInt32() : 0;
+            if (level.TryGetProperty("bubbles", out value))
+            {
+                foreach (JsonElement cell in value.EnumerateArray())
+                {
+                    board._Bubble_matrix[cell[0].GetInt32(), cell[1].GetInt32()] = true;
+                }
+            }
+            if (level.TryGetProperty("toys", out value))
+            {
+                foreach (JsonElement toy in value.EnumerateArray())
+                {
+                    board._pet_generate_indexes.Add(toy.GetString());
+                }
+            }
+            if (level.TryGetProperty("toy_columns", out value))
+            {
+                foreach (JsonElement col in value.EnumerateArray())
+                {
+                    board.specific_column_for_toys.Add(col.GetInt32());
+                }
+            }
+            board.pet_rescued_count = board._pet_generate_indexes.Count;
+            GamePlay.is_generate_toys = board.pet_rescued_count > 0;
         }
 
         static string Cell_Value(string cell, Code_Files.GamePlay board)

@@ -231,6 +231,9 @@ namespace Toy_Blast.Code_Files
             {
                 _image_mapping_data[name] = new Image_Mapping(name, 13);
             }
+            // Cells whose frames are not 50x50.
+            _image_mapping_data["Toast"].scale = 0.25f;
+            _image_mapping_data["Chicken"].scale = 0.78f;
         }
         #endregion
 
@@ -392,6 +395,7 @@ namespace Toy_Blast.Code_Files
             if (_video_ad != null)
                 _video_ad.UpdatePosition(gameTime, new Vector2(Device_Width - 55, 120));
             Update_Items(gameTime);
+            Update_Obstacles(gameTime);
         }
 
         /// <summary>
@@ -563,7 +567,7 @@ namespace Toy_Blast.Code_Files
         bool Is_Board_Busy()
         {
             return _listOfMatchedBlock.Count > 0 || _listOfSpecialCreate.Count > 0 || _xml_animations_to_complete.Count > 0
-                || _list_of_new_created_blocks.Count > 0 || Is_Items_Busy();
+                || _list_of_new_created_blocks.Count > 0 || Is_Items_Busy() || Is_Obstacles_Busy();
         }
 
         /// <summary>
@@ -765,6 +769,8 @@ namespace Toy_Blast.Code_Files
         partial void After_Move();
         partial void Damage_Cells(List<Point> group, string color);
         partial void Damage_Items(List<Point> group, string color);
+        partial void Update_Obstacles(GameTime gameTime);
+        partial void Draw_Obstacles();
 
         void Damage_Neighbours(List<Point> group, string color)
         {
@@ -780,6 +786,8 @@ namespace Toy_Blast.Code_Files
         private partial string Special_For_Group(int size, int color);
         /// <summary>Obstacles or fixed items still at work after a move.</summary>
         private partial bool Is_Items_Busy();
+        /// <summary>The after-move phase of the cell obstacles is still at work.</summary>
+        private partial bool Is_Obstacles_Busy();
         /// <summary>The level is lost before its moves run out (a timer bomb at zero).</summary>
         private partial bool Is_Level_Lost();
         #endregion
@@ -902,6 +910,7 @@ namespace Toy_Blast.Code_Files
                 }
             }
             Draw_Items();
+            Draw_Obstacles();
             for (int i = 0; i < _list_of_new_created_blocks.Count; i++)
                 _list_of_new_created_blocks[i].Draw(spriteBatch, scale_for_orientation);
             for (int i = 0; i < _listOfSpecialCreate.Count; i++)
