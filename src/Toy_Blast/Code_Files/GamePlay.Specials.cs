@@ -172,7 +172,8 @@ namespace Toy_Blast.Code_Files
             int score = 0;
             foreach (Point cell in cells)
             {
-                if (cell.X < 0 || cell.Y < 0 || cell.X >= rows || cell.Y >= cols)
+                // A rotor on a bubble is hit only through its colours; Block would blank its cell.
+                if (cell.X < 0 || cell.Y < 0 || cell.X >= rows || cell.Y >= cols || _matrix[cell.X, cell.Y] == "Fixed_Rotor_Bubble")
                 {
                     continue;
                 }
