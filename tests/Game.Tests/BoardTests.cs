@@ -27,20 +27,12 @@ namespace Game.Tests
         /// </summary>
         void Start(int level)
         {
-            ScreenManager._instance.setCurrentScreen(LevelPage.Instance);
-            Toy_Blast.GamePlay.levelNumber = level;
-            ScreenManager._instance.setCurrentScreen(Toy_Blast.GamePlay.Instance);
+            game.Start_Level(level);
             for (int row = 0; row < Toy_Blast.GamePlay.rows; row++)
                 for (int col = 0; col < Toy_Blast.GamePlay.cols; col++)
                     if (Toy_Blast.GamePlay._matrix[row, col] != "None")
                         Toy_Blast.GamePlay._matrix[row, col] = "Move_Block" + (3 + (row + col) % 2);
             game.Frames(2);
-        }
-
-        void Tap_Cell(int row, int col)
-        {
-            Vector2 center = Toy_Blast.Code_Files.GamePlay.Cell_Center(row, col);
-            game.Tap(center.X, center.Y);
         }
 
         void Settle()
@@ -60,11 +52,11 @@ namespace Game.Tests
             Toy_Blast.GamePlay._matrix[bottom, 0] = Toy_Blast.GamePlay._matrix[bottom - 1, 0] = "Move_Block1";
             Toy_Blast.GamePlay._matrix[bottom, 5] = Toy_Blast.GamePlay._matrix[bottom - 1, 5] = "Move_Block2";
 
-            Tap_Cell(bottom, 0);
+            game.Tap_Cell(bottom, 0);
             Settle();
             Assert.Equal(19, Toy_Blast.GamePlay.moves);
             Assert.Equal(0, Board._list_of_target[0].Target_count);
-            Tap_Cell(bottom, 5);
+            game.Tap_Cell(bottom, 5);
             game.Until(() => ScreenManager.drawableGameScreen == GameSummary.Instance, 900);
 
             Assert.True(GameSummary.isLevelComplete);
@@ -88,7 +80,7 @@ namespace Game.Tests
             ScreenManager._instance.can_load_reward_video = true;
             game.Until(() => ScreenManager._instance.Is_Any_Vidoe_Ad_Available(), 200);
 
-            Tap_Cell(bottom, 0);
+            game.Tap_Cell(bottom, 0);
             game.Until(() => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance, 900);
             ScreenManager._instance.onBackKey();
             Assert.Same(BuyScreen.Instance, ScreenManager.updateableGameScreen);
@@ -117,7 +109,7 @@ namespace Game.Tests
             Start(1);
             int bottom = Toy_Blast.GamePlay.rows - 1;
             Toy_Blast.GamePlay._matrix[bottom, 0] = Toy_Blast.GamePlay._matrix[bottom - 1, 0] = "Move_Block1";
-            Tap_Cell(bottom, 0);
+            game.Tap_Cell(bottom, 0);
             Settle();
             Assert.Equal(19, Toy_Blast.GamePlay.moves);
 
@@ -136,7 +128,7 @@ namespace Game.Tests
         {
             Start(1);
             Toy_Blast.GamePlay._matrix[3, 3] = "Move_Block1";
-            Tap_Cell(3, 3);
+            game.Tap_Cell(3, 3);
             Assert.Equal(20, Toy_Blast.GamePlay.moves);
             Assert.True(Board.canDetectTouch);
 

@@ -69,6 +69,24 @@ namespace Game.Tests
             Frames(2);
         }
 
+        /// <summary>
+        /// Starts a level from the map as its Play button does; the map loads the sprite frames
+        /// the board draws with.
+        /// </summary>
+        public void Start_Level(int level)
+        {
+            ScreenManager._instance.setCurrentScreen(LevelPage.Instance);
+            Frames(2);
+            Toy_Blast.GamePlay.levelNumber = level;
+            ScreenManager._instance.setCurrentScreen(Toy_Blast.GamePlay.Instance);
+        }
+
+        public void Tap_Cell(int row, int col)
+        {
+            Vector2 at = Toy_Blast.Code_Files.GamePlay.Cell_Center(row, col);
+            Tap(at.X, at.Y);
+        }
+
         public void Dispose()
         {
             Game.Dispose();

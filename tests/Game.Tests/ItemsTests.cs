@@ -22,10 +22,7 @@ namespace Game.Tests
         /// <summary>Starts the level from the map, which loads the pieces' sprite frames.</summary>
         void Start(int level)
         {
-            ScreenManager._instance.setCurrentScreen(LevelPage.Instance);
-            game.Frames(2);
-            GamePlay.levelNumber = level;
-            ScreenManager._instance.setCurrentScreen(GamePlay.Instance);
+            game.Start_Level(level);
             game.Until(() => GamePlay.Instance.canDetectTouch);
         }
 
@@ -40,8 +37,7 @@ namespace Game.Tests
                     if (GamePlay._matrix[r, c].StartsWith("Move_Block"))
                         GamePlay._matrix[r, c] = "Move_Block" + (5 + (r + c) % 2);
             GamePlay._matrix[row, col] = GamePlay._matrix[row, col + 1] = "Move_Block" + color;
-            var at = GamePlay.Cell_Center(row, col);
-            game.Tap(at.X, at.Y);
+            game.Tap_Cell(row, col);
             Assert.False(GamePlay.Instance.canDetectTouch);
             game.Until(() => GamePlay.Instance.canDetectTouch);
         }

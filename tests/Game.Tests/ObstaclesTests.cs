@@ -15,19 +15,12 @@ namespace Game.Tests
         public ObstaclesTests(GameFixture game)
         {
             this.game = game;
-            // The map loads the sprite frames the board draws with.
-            if (Board._sprites.Count == 0)
-            {
-                ScreenManager._instance.setCurrentScreen(LevelPage.Instance);
-                game.Frames(2);
-            }
         }
 
         /// <summary>Starts a level as the map does, then lays a checker of two colours: no groups, no obstacles.</summary>
         Board Start(int level)
         {
-            Board.levelNumber = level;
-            ScreenManager._instance.setCurrentScreen(Board.Instance);
+            game.Start_Level(level);
             for (int r = 0; r < Board.rows; r++)
             {
                 for (int c = 0; c < Board.cols; c++)
@@ -49,8 +42,7 @@ namespace Game.Tests
         /// <summary>Taps a cell and runs the move to its end, when taps are taken again.</summary>
         void Move(int r, int c)
         {
-            Vector2 at = Board.Cell_Center(r, c);
-            game.Tap(at.X, at.Y);
+            game.Tap_Cell(r, c);
             Assert.False(Board.Instance.canDetectTouch);
             game.Until(() => Board.Instance.canDetectTouch);
         }
@@ -88,8 +80,7 @@ namespace Game.Tests
             Assert.Equal(1, Count("Fixed_Ice"));
 
             Put("Move_Block3", (0, 5), (0, 6));
-            Vector2 at = Board.Cell_Center(0, 5);
-            game.Tap(at.X, at.Y);
+            game.Tap_Cell(0, 5);
             game.Until(() => board.isCreateIce);
             Assert.False(board.canDetectTouch);
             game.Until(() => board.canDetectTouch);
@@ -111,8 +102,7 @@ namespace Game.Tests
             Assert.Equal(-1, board._bombMovesMatrix[7, 5]);
 
             Put("Move_Block3", (0, 0), (0, 1));
-            Vector2 at = Board.Cell_Center(0, 0);
-            game.Tap(at.X, at.Y);
+            game.Tap_Cell(0, 0);
             game.Until(() => ScreenManager.updateableGameScreen != board);
             Assert.Equal(0, board._bombMovesMatrix[8, 5]);
             Assert.True(Board.moves > 0);
@@ -125,8 +115,7 @@ namespace Game.Tests
             Put("Move_Block3", (6, 3), (6, 4));
             Put("Move_Toy_One", (5, 3));
             Put("Fixed_Toy_Two", (5, 4));
-            Vector2 at = Board.Cell_Center(6, 3);
-            game.Tap(at.X, at.Y);
+            game.Tap_Cell(6, 3);
             game.Until(() => board._list_of_target[0].Target_count == 0 && board._list_of_target[1].Target_count == 0);
             Assert.Equal(2, board._pet_rescued.Count);
             Assert.DoesNotContain(Board._matrix.Cast<string>(), v => v.Contains("Toy"));

@@ -14,19 +14,12 @@ namespace Game.Tests
         public SpecialsTests(GameFixture game)
         {
             this.game = game;
-            // The map loads the sprite frames the board draws with.
-            if (Board._sprites.Count == 0)
-            {
-                ScreenManager._instance.setCurrentScreen(LevelPage.Instance);
-                game.Frames(2);
-            }
         }
 
         /// <summary>Starts a level as the map does, then lays a checker of two colours: no groups.</summary>
         void Start(int level)
         {
-            Board.levelNumber = level;
-            ScreenManager._instance.setCurrentScreen(Board.Instance);
+            game.Start_Level(level);
             for (int r = 0; r < Board.rows; r++)
                 for (int c = 0; c < Board.cols; c++)
                     Board._matrix[r, c] = "Move_Block" + (1 + (r + c) % 2);
@@ -40,12 +33,6 @@ namespace Game.Tests
             game.Frames(1);
         }
 
-        void TapCell(int r, int c)
-        {
-            var at = Board.Cell_Center(r, c);
-            game.Tap(at.X, at.Y);
-        }
-
         /// <summary>Runs until every blast and merge of the move is done; the refill has not landed.</summary>
         void Blasts()
         {
@@ -57,7 +44,7 @@ namespace Game.Tests
         {
             Start(6);
             Put("Move_Block3", (8, 0), (8, 1), (8, 2), (8, 3), (8, 4));
-            TapCell(8, 2);
+            game.Tap_Cell(8, 2);
             game.Until(() => Board.Instance._listOfSpecialCreate.Count == 0);
             Assert.Contains(Board._matrix[8, 2], new[] { "Move_Vertical_Blast", "Move_Horizontal_Blast" });
         }
@@ -87,7 +74,7 @@ namespace Game.Tests
             Put("Move_Bomb_Blast", (6, 4));
             Put("Move_Block3", (4, 7), (5, 7), (6, 7), (7, 7), (8, 7));
             Assert.Equal("Rocket_", Board._block_type_matrix[8, 7]);
-            TapCell(6, 0);
+            game.Tap_Cell(6, 0);
             Blasts();
             // The rocket split the group of five: its cubes lose their hint while the move runs.
             Assert.Equal("", Board._block_type_matrix[8, 7]);
@@ -105,7 +92,7 @@ namespace Game.Tests
         {
             Start(9);
             Put("Move_Color_Blast_2", (8, 3));
-            TapCell(8, 3);
+            game.Tap_Cell(8, 3);
             Blasts();
             Assert.DoesNotContain(Board._matrix.Cast<string>(), v => v == "Move_Block2" || v == "Move_Color_Blast_2");
             Assert.Equal(1, Board.Instance._list_of_target[0].Target_count);
@@ -118,7 +105,7 @@ namespace Game.Tests
             Start(8);
             Put("Move_Vertical_Blast", (7, 3));
             Put("Move_Horizontal_Blast", (7, 4));
-            TapCell(7, 3);
+            game.Tap_Cell(7, 3);
             Blasts();
             Assert.All(Enumerable.Range(0, Board.cols), c => Assert.Equal("Blank", Board._matrix[7, c]));
             Assert.All(Enumerable.Range(0, Board.rows), r => Assert.Equal("Blank", Board._matrix[r, 3]));
@@ -129,7 +116,7 @@ namespace Game.Tests
             Start(8);
             Put("Move_Color_Blast_1", (4, 4));
             Put("Move_Bomb_Blast", (4, 5));
-            TapCell(4, 4);
+            game.Tap_Cell(4, 4);
             game.Until(() => Board._matrix.Cast<string>().Count(v => v == "Move_Bomb_Blast") > 20);
             Blasts();
             Assert.All(Board._matrix.Cast<string>(), v => Assert.Equal("Blank", v));
@@ -142,7 +129,7 @@ namespace Game.Tests
             Board.Instance.is_power_active[1] = true;
             MainPage._power_count[1] = 2;
             game.Tap(48 + 96, 750);
-            TapCell(5, 2);
+            game.Tap_Cell(5, 2);
             Blasts();
             Assert.All(Enumerable.Range(0, Board.cols), c => Assert.Equal("Blank", Board._matrix[5, c]));
             Assert.Equal(1, MainPage._power_count[1]);
@@ -166,7 +153,7 @@ namespace Game.Tests
             foreach (string left in new[] { "Fixed_Brick_Layer_One", "Fixed_Brick" })
             {
                 game.Tap(48, 750);
-                TapCell(8, 3);
+                game.Tap_Cell(8, 3);
                 game.Until(() => Board.Instance.canDetectTouch);
                 Assert.Equal(left, Board._matrix[8, 3]);
             }
