@@ -28,10 +28,7 @@ namespace Game.Tests
         void Start(int level)
         {
             game.Start_Level(level);
-            for (int row = 0; row < Toy_Blast.GamePlay.rows; row++)
-                for (int col = 0; col < Toy_Blast.GamePlay.cols; col++)
-                    if (Toy_Blast.GamePlay._matrix[row, col] != "None")
-                        Toy_Blast.GamePlay._matrix[row, col] = "Move_Block" + (3 + (row + col) % 2);
+            game.Checker(3);
             game.Frames(2);
         }
 

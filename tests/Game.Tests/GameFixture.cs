@@ -81,6 +81,25 @@ namespace Game.Tests
             ScreenManager._instance.setCurrentScreen(Toy_Blast.GamePlay.Instance);
         }
 
+        /// <summary>
+        /// Lays cubes of colours first and first + 1 by turns on every board cell, with no
+        /// timers: no group forms but those a test sets.
+        /// </summary>
+        public void Checker(int first)
+        {
+            for (int row = 0; row < Toy_Blast.GamePlay.rows; row++)
+            {
+                for (int col = 0; col < Toy_Blast.GamePlay.cols; col++)
+                {
+                    if (Toy_Blast.GamePlay._matrix[row, col] != "None")
+                    {
+                        Toy_Blast.GamePlay._matrix[row, col] = "Move_Block" + (first + (row + col) % 2);
+                        Toy_Blast.GamePlay.Instance._bombMovesMatrix[row, col] = -1;
+                    }
+                }
+            }
+        }
+
         public void Tap_Cell(int row, int col)
         {
             Vector2 at = Toy_Blast.Code_Files.GamePlay.Cell_Center(row, col);

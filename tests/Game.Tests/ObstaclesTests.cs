@@ -21,14 +21,7 @@ namespace Game.Tests
         Board Start(int level)
         {
             game.Start_Level(level);
-            for (int r = 0; r < Board.rows; r++)
-            {
-                for (int c = 0; c < Board.cols; c++)
-                {
-                    Board._matrix[r, c] = "Move_Block" + (1 + (r + c) % 2);
-                    Board.Instance._bombMovesMatrix[r, c] = -1;
-                }
-            }
+            game.Checker(1);
             Board.Instance._listOfIce.Clear();
             return Board.Instance;
         }

@@ -20,9 +20,7 @@ namespace Game.Tests
         void Start(int level)
         {
             game.Start_Level(level);
-            for (int r = 0; r < Board.rows; r++)
-                for (int c = 0; c < Board.cols; c++)
-                    Board._matrix[r, c] = "Move_Block" + (1 + (r + c) % 2);
+            game.Checker(1);
             game.Frames(1);
         }
 
