@@ -44,11 +44,6 @@ namespace Toy_Blast
             }
         }
 
-        public int Count
-        {
-            get { return _levels.Count; }
-        }
-
         public JsonElement Data(int levelNumber)
         {
             return _levels[(levelNumber - 1) % _levels.Count];
