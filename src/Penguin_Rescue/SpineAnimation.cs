@@ -89,7 +89,7 @@ namespace Penguin_Rescue
             _screen.skeletonRenderer.Draw(this.skeleton);
             _screen.skeletonRenderer.End();
 
-            Matrix view = _screen._camera.GetViewMatrix(default);
+            Matrix view = _screen._camera.GetViewMatrix(Microsoft.Xna.Framework.Vector2.Zero);
 
             spriteBatch.Begin(SpriteSortMode.Deferred,
                             null,

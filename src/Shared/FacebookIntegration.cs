@@ -147,10 +147,11 @@ namespace Shared
             }
             else
             {
-                // A null profile means the user logged out. The picture view is cleared, but
-                // profilePicture and IsClientLoggedIn are not reset.
+                // A null profile means the user logged out: the picture and the backend login go.
                 login_status_button = 0;
                 mprofile.ProfileId = null;
+                profilePicture = null;
+                IsClientLoggedIn = false;
             }
         }
 

@@ -201,6 +201,7 @@ namespace Shared
             icon_transparency = 1f;
             actualLevel = MainPage.LevelNumber;
             screenManager.can_load_reward_video = true;
+            screenManager.RequestInterstitial();
             EnablePowers();
             for (int i = 0; i < selected_power.Length; i++)
             {
@@ -1294,6 +1295,7 @@ namespace Shared
             if (isPlayScreen)
             {
                 isPlayScreen = false;
+                isTap = false;
             }
             else
             {

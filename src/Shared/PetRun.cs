@@ -147,7 +147,7 @@ namespace Shared
             screenManager.skeletonRenderer.Begin();
             screenManager.skeletonRenderer.Draw(skeleton);
             screenManager.skeletonRenderer.End();
-            Matrix _trans = screenManager._camera.GetViewMatrix(default);
+            Matrix _trans = screenManager._camera.GetViewMatrix(Microsoft.Xna.Framework.Vector2.Zero);
             spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, _trans);
 
 

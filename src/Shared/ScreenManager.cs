@@ -758,10 +758,12 @@ namespace Shared
 
         internal void RequestInterstitial()
         {
+            requestInterstitial = true;
         }
 
         public void Do_full_screen()
         {
+            _activiy.Do_full_screen();
         }
 
         public static bool isScreenChange;
@@ -792,8 +794,23 @@ namespace Shared
         public Rectangle[] _num_rect = new Rectangle[10];
         public static bool free_coins;
         public bool requestInterstitial;
+        /// <summary>
+        /// Over the video popup the rewarded video plays, its reward going by free_coins; elsewhere
+        /// a loaded interstitial shows, which gives nothing, and the next one is asked for.
+        /// </summary>
         internal void ShowInterStitialAd(bool isFreeCoins = false)
         {
+            free_coins = isFreeCoins;
+            if (updateableGameScreen == RewardVideoPopUp.Instance)
+            {
+                Toy_Blast.GamePlay.is_user_rewarded = false;
+                ShowRewardedVideo();
+            }
+            else if (Is_Interstitial_Loaded())
+            {
+                ShowInterstitialAd(Toy_Blast.GamePlay.levelNumber);
+                RequestInterstitial();
+            }
         }
     }
 }

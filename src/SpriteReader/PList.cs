@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -9,8 +8,7 @@ namespace SpriteReader
 {
     /// <summary>
     /// An Apple property list as read from the sprite-sheet XML files: a dict becomes a PList,
-    /// a string a string, true and false a bool, an integer an int, a real a float and an array
-    /// a list of its values.
+    /// a string a string, true and false a bool.
     /// </summary>
     public class PList : Dictionary<string, object>
     {
@@ -51,16 +49,10 @@ namespace SpriteReader
                     PList dict = new PList();
                     dict.Read(element);
                     return dict;
-                case "array":
-                    return element.Elements().Select(Value).ToList();
                 case "true":
                     return true;
                 case "false":
                     return false;
-                case "integer":
-                    return int.Parse(element.Value, CultureInfo.InvariantCulture);
-                case "real":
-                    return float.Parse(element.Value, CultureInfo.InvariantCulture);
                 default:
                     return element.Value;
             }

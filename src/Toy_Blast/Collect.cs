@@ -43,7 +43,7 @@ namespace Toy_Blast
 
             // find target position
             final = GamePlay.Instance._list_of_target[position].position;
-            speed = (current - final).Length() / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             scale = 0;
             score = 1;
 
@@ -97,7 +97,7 @@ namespace Toy_Blast
             this.position_in_list = position;
             current = Vector2(current_pos.X, current_pos.Y);
             this.final = GamePlay.Instance._list_of_target[position].position;
-            speed = (current - final).Length() / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             this.scale = 0;
             score = 1;
             Vector2 scale1 = Vector2(scale, scale);
@@ -142,7 +142,7 @@ namespace Toy_Blast
             // The cell centre is leftGap + col*imageWidth + imageWidth/2, and likewise for rows.
             current = Vector2(GamePlay.leftGap + (col) * GamePlay.imageWidth  , GamePlay.upperGap + (row  ) * GamePlay.imageHeight) + Vector2(GamePlay.imageWidth / 2, GamePlay.imageHeight / 2);
             this.final = GamePlay.Instance._list_of_target[position].position;
-            speed = (current - final).Length() / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             this.scale = 0;
             score = 1;
             Vector2 scale1 = Vector2(scale, scale);
@@ -164,7 +164,7 @@ namespace Toy_Blast
             this.position_in_list = position;
             current = Vector2(GamePlay.leftGap + (col) * GamePlay.imageWidth, GamePlay.upperGap + (row) * GamePlay.imageHeight) + Vector2(GamePlay.imageWidth / 2, GamePlay.imageHeight / 2);
             this.final = GamePlay.Instance._list_of_target[position].position;
-            speed = (current - final).Length() / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             scale = 0;
             score = 1;
 

@@ -145,7 +145,7 @@ namespace Toy_Blast
             _screen.skeletonRenderer.Draw(this.skeleton);
             _screen.skeletonRenderer.End();
 
-            var cameraMatrix = _screen._camera.GetViewMatrix(default);
+            var cameraMatrix = _screen._camera.GetViewMatrix(Microsoft.Xna.Framework.Vector2.Zero);
 
             // The batch is reopened as Deferred with the camera view matrix, so sprites drawn
             // after this skeleton stay in camera space.

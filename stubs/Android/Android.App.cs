@@ -1,6 +1,7 @@
 // Stand-in for the Android host (Android.App): the activity, its manifest attribute and the alert dialog, on the desktop console.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Threading;
 using Android.Content;
 using Android.OS;
@@ -30,9 +31,11 @@ namespace Android.App
             new Thread(() => action()) { IsBackground = true }.Start();
         }
 
+        /// <summary>A desktop has no home screen to go back to: the game ends and its window closes.</summary>
         public bool MoveTaskToBack(bool nonRoot)
         {
-            Console.WriteLine("Activity: moved to the background");
+            Console.WriteLine("Activity: moved to the background, the game ends");
+            ((Microsoft.Xna.Framework.Game)typeof(Microsoft.Xna.Framework.Game).GetProperty("Instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))?.Exit();
             return true;
         }
 

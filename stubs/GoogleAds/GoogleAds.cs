@@ -1,4 +1,5 @@
-// Stand-in for the Google Mobile Ads network (Android.Gms.Ads): ads load when asked; a rewarded video, shown, runs the listener's callbacks; an interstitial shows nothing.
+// Stand-in for the Google Mobile Ads network (Android.Gms.Ads): ads load when asked; a rewarded video, shown, runs the listener's callbacks; an interstitial, shown, prints a line.
+using System;
 using Android.Content;
 using Android.Gms.Ads.Reward;
 
@@ -26,7 +27,11 @@ namespace Android.Gms.Ads
 
         public void LoadAd(AdRequest request) { IsLoaded = true; }
 
-        public void Show() { IsLoaded = false; }
+        public void Show()
+        {
+            IsLoaded = false;
+            Console.WriteLine("Ads: interstitial shown");
+        }
     }
 }
 

@@ -150,11 +150,10 @@ namespace Spine
         }
 
         /// <summary>
-        /// Opens a path as given when rooted, else under the game's Content folder, whatever
-        /// the working directory ("animation//x.json" is Content/animation/x.json).
+        /// Opens a path under the game's Content folder, whatever the working directory
+        /// ("animation//x.json" is Content/animation/x.json).
         /// </summary>
-        internal static Stream Open(string path) => Path.IsPathRooted(path) ? File.OpenRead(path)
-            : TitleContainer.OpenStream(Path.Combine("Content", string.Join("/", path.Split('/', '\\', StringSplitOptions.RemoveEmptyEntries))));
+        internal static Stream Open(string path) => TitleContainer.OpenStream(Path.Combine("Content", string.Join("/", path.Split('/', '\\', StringSplitOptions.RemoveEmptyEntries))));
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace TweenEngine
 
     public interface TweenCallback
     {
-        const int BEGIN = 1, START = 2, END = 4, COMPLETE = 8;
+        const int COMPLETE = 8;
         void onEvent(int type, BaseTween source);
     }
 

@@ -40,9 +40,8 @@ namespace Game.Tests
         [Fact]
         public void A_level_played_to_its_targets_is_won_saved_and_opens_the_next()
         {
-            MainPage.LevelNumber = 1;
-            int coins = MainPage.TotalCoins;
             Start(1);
+            int coins = MainPage.TotalCoins;
             Board._list_of_target[0].Target_count = Board._list_of_target[0].Level_display_count = 2;
             Board._list_of_target[1].Target_count = Board._list_of_target[1].Level_display_count = 2;
             int bottom = Toy_Blast.GamePlay.rows - 1;
@@ -66,42 +65,117 @@ namespace Game.Tests
             Assert.Equal("2", new DBHelper.DatabaseHelperClass().ReadModeInformation()[1].Level);
         }
 
-        [Fact]
-        public void Out_of_moves_the_board_offers_a_video_then_moves_for_coins_then_fails()
+        static ScreenManager Screens => ScreenManager._instance;
+
+        /// <summary>A pair on the bottom left, tapped; the tap takes the last move given.</summary>
+        void Last_Move()
         {
-            Start(1);
             Toy_Blast.GamePlay.moves = 1;
-            MainPage.TotalCoins = 60;
             int bottom = Toy_Blast.GamePlay.rows - 1;
             Toy_Blast.GamePlay._matrix[bottom, 0] = Toy_Blast.GamePlay._matrix[bottom - 1, 0] = "Move_Block1";
-            ScreenManager._instance.can_load_reward_video = true;
-            game.Until(() => ScreenManager._instance.Is_Any_Vidoe_Ad_Available(), 200);
-
             game.Tap_Cell(bottom, 0);
-            game.Until(() => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance, 900);
-            ScreenManager._instance.onBackKey();
-            Assert.Same(BuyScreen.Instance, ScreenManager.updateableGameScreen);
-            Board.canGoFurther = true;
-            ScreenManager._instance.swapScreen();
-            game.Frames(2);
-
-            Assert.Same(GameSummary.Instance, ScreenManager.updateableGameScreen);
-            Assert.False(GameSummary.isLevelComplete);
-            Assert.True(Toy_Blast.GamePlay.isGameSummaryPage);
         }
 
         [Fact]
-        public void A_watched_video_gives_moves_and_play_goes_on()
+        public void The_summary_keeps_the_best_score_and_its_buttons_retry_go_on_to_the_next_level_and_home()
+        {
+            game.Start_Level(3);
+            game.Win(3);
+            Assert.Equal(30, Toy_Blast.GamePlay.levelScore);
+
+            game.Tap(242, 572);
+            game.Until(() => ScreenManager.drawableGameScreen == Toy_Blast.GamePlay.Instance);
+            Assert.Equal(3, Toy_Blast.GamePlay.levelNumber);
+            game.Win();
+            Assert.Equal(20, Toy_Blast.GamePlay.levelScore);
+            Assert.Equal(30, (int)typeof(GameSummary).GetField("best_score", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameSummary.Instance));
+            Assert.Equal("30", new DBHelper.DatabaseHelperClass().ReadLevelInfo(3).Score);
+
+            game.Tap(342, 572);
+            game.Until(() => LevelPage.Instance.isPlayScreen);
+            Assert.Equal(4, LevelPage.Instance.calculateLevel);
+            game.Tap(240, 620);
+            game.Until(() => ScreenManager.updateableGameScreen == Toy_Blast.GamePlay.Instance);
+            Assert.Equal(4, Toy_Blast.GamePlay.levelNumber);
+            game.Win();
+            game.Tap(142, 572);
+            game.Until(() => ScreenManager.updateableGameScreen == MainPage.Instance);
+        }
+
+        [Fact]
+        public void The_tenth_level_won_shows_an_interstitial_which_gives_neither_moves_nor_coins()
+        {
+            game.Start_Level(10);
+            game.Until(() => Screens.Is_Interstitial_Loaded());
+            int coins = MainPage.TotalCoins, moves = Toy_Blast.GamePlay.moves;
+            int shown = game.Printed("Ads: interstitial shown");
+            game.Win();
+            Assert.Equal(shown + 1, game.Printed("Ads: interstitial shown"));
+            Assert.Equal(moves - 1, Toy_Blast.GamePlay.moves);
+            Assert.Equal(coins + GameSummary.coin_given, MainPage.TotalCoins);
+        }
+
+        [Fact]
+        public void Out_of_moves_the_video_declined_leads_to_moves_for_coins_and_closed_to_the_failed_summary_which_retries()
         {
             Start(1);
-            Toy_Blast.GamePlay.moves = 0;
-            Board.RewardUserMoves();
-            Assert.Equal(5, Toy_Blast.GamePlay.moves);
-            Assert.True(Board.canDetectTouch);
+            MainPage.TotalCoins = 60;
+            game.Until(() => Screens.Is_Any_Vidoe_Ad_Available());
+            Last_Move();
+            game.Until(() => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance, 900);
+            game.Frames(70);
+            game.Tap(395, 335);
+            Assert.Same(BuyScreen.Instance, ScreenManager.updateableGameScreen);
+            game.Frames(70);
+            game.Tap(395, 330);
+            game.Until(() => ScreenManager.updateableGameScreen == GameSummary.Instance);
+            Assert.False(GameSummary.isLevelComplete);
+            Assert.Equal(60, MainPage.TotalCoins);
+
+            game.Frames(70);
+            game.Tap(312, 552);
+            game.Until(() => ScreenManager.updateableGameScreen == Toy_Blast.GamePlay.Instance);
+            Assert.Equal(20, Toy_Blast.GamePlay.moves);
         }
 
         [Fact]
-        public void Back_pauses_the_board_and_the_pause_box_restarts_the_level()
+        public void Out_of_moves_the_video_gives_moves_then_coins_buy_five_then_with_neither_the_level_fails()
+        {
+            Start(1);
+            MainPage.TotalCoins = 60;
+            game.Until(() => Screens.Is_Any_Vidoe_Ad_Available());
+            Last_Move();
+            game.Until(() => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance, 900);
+            game.Frames(70);
+            game.Tap(240, 529);
+            Assert.Same(Toy_Blast.GamePlay.Instance, ScreenManager.updateableGameScreen);
+            Assert.Equal(5, Toy_Blast.GamePlay.moves);
+            int bottom = Toy_Blast.GamePlay.rows - 1;
+            Toy_Blast.GamePlay._matrix[bottom, 3] = Toy_Blast.GamePlay._matrix[bottom - 1, 3] = "Move_Block2";
+            game.Tap_Cell(bottom, 3);
+            Assert.Equal(5 - 1, Toy_Blast.GamePlay.moves);
+            Settle();
+
+            // The video is spent: 50 of the player's coins buy five moves.
+            Last_Move();
+            game.Until(() => ScreenManager.updateableGameScreen == BuyScreen.Instance, 900);
+            game.Frames(70);
+            game.Tap(240, 550);
+            Assert.Same(Toy_Blast.GamePlay.Instance, ScreenManager.updateableGameScreen);
+            Assert.Equal(5, Toy_Blast.GamePlay.moves);
+            Assert.Equal(10, MainPage.TotalCoins);
+            Assert.Equal("10", new DBHelper.DatabaseHelperClass().ReadModeInformation()[1].TotalCoin);
+
+            Last_Move();
+            game.Until(() => ScreenManager.updateableGameScreen == GameSummary.Instance, 900);
+            Assert.False(GameSummary.isLevelComplete);
+            game.Frames(70);
+            game.Tap(162, 552);
+            game.Until(() => ScreenManager.updateableGameScreen == MainPage.Instance);
+        }
+
+        [Fact]
+        public void Back_on_the_board_pauses_it_and_the_pause_box_resumes_restarts_and_quits()
         {
             Start(1);
             int bottom = Toy_Blast.GamePlay.rows - 1;
@@ -110,14 +184,25 @@ namespace Game.Tests
             Settle();
             Assert.Equal(19, Toy_Blast.GamePlay.moves);
 
-            ScreenManager._instance.onBackKey();
+            game.Back();
             Assert.Same(Shared.MessageBox.Instance, ScreenManager.updateableGameScreen);
-            Shared.MessageBox.Instance.updtion(1);
+            game.Frames(70);
+            game.Tap(370, 415);
+            game.Until(() => ScreenManager.updateableGameScreen == Toy_Blast.GamePlay.Instance);
+            Assert.Equal(19, Toy_Blast.GamePlay.moves);
 
-            Assert.Same(Toy_Blast.GamePlay.Instance, ScreenManager.updateableGameScreen);
+            game.Back();
+            game.Frames(70);
+            game.Tap(240, 415);
+            game.Until(() => ScreenManager.updateableGameScreen == Toy_Blast.GamePlay.Instance);
             Assert.Equal(20, Toy_Blast.GamePlay.moves);
             Assert.Equal(0, Toy_Blast.GamePlay.levelScore);
             Assert.Equal(10, Board._list_of_target[0].Target_count);
+
+            game.Back();
+            game.Frames(70);
+            game.Tap(110, 415);
+            game.Until(() => ScreenManager.updateableGameScreen == MainPage.Instance);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using Panda_Farm_Android;
@@ -14,7 +15,8 @@ namespace Game.Tests
     /// <summary>
     /// One running game for all tests, started as Activity1.OnCreate starts it (database, game,
     /// Facebook), with its save in a fresh home folder; frames are run one at a time instead of
-    /// Run's loop, and taps go into the touch panel as the touch screen puts them.
+    /// Run's loop, and taps go into the touch panel as the touch screen puts them. The console,
+    /// where the stand-ins print and the dialogs ask, is read and answered as the player would.
     /// </summary>
     public sealed class GameFixture : IDisposable
     {
@@ -23,6 +25,8 @@ namespace Game.Tests
         static readonly MethodInfo runQueuedGraphics = typeof(Microsoft.Xna.Framework.Game).Assembly.GetType("Microsoft.Xna.Framework.Threading")
             .GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic);
         public readonly string Home = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        readonly StringWriter output = new StringWriter();
+        readonly Player player = new Player();
         internal Activity1 Activity;
         internal Start Game;
 
@@ -31,6 +35,8 @@ namespace Game.Tests
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("HOME", Home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+            Console.SetOut(output);
+            Console.SetIn(player);
             Activity = new Activity1();
             Activity1._instance = Activity;
             new DBHelper.DatabaseHelperClass().CreateDatabase();
@@ -38,6 +44,49 @@ namespace Game.Tests
             Activity.myfacebookvar = new FacebookIntegration(Activity);
             Activity.myfacebookvar.FaceBookInitialization();
             Until(() => ScreenManager.updateableGameScreen == MainPage.Instance);
+        }
+
+        /// <summary>Answers each console dialog when the test gives the answer.</summary>
+        sealed class Player : TextReader
+        {
+            readonly SemaphoreSlim given = new SemaphoreSlim(0);
+            string answer;
+
+            public void Answer(string text)
+            {
+                answer = text;
+                given.Release();
+            }
+
+            public override string ReadLine()
+            {
+                given.Wait();
+                return answer;
+            }
+        }
+
+        public void Answer(string text)
+        {
+            player.Answer(text);
+        }
+
+        /// <summary>How often the text was printed on the console.</summary>
+        public int Printed(string text)
+        {
+            // Console.Out is the synchronized writer around output, which locks on itself.
+            lock (Console.Out)
+            {
+                return output.ToString().Split(text).Length - 1;
+            }
+        }
+
+        /// <summary>Waits for the next dialog with this title, once open shows it, and answers it.</summary>
+        public void Dialog(string title, string answer, Action open)
+        {
+            int shown = Printed(title);
+            open();
+            Until(() => Printed(title) > shown);
+            player.Answer(answer);
         }
 
         public void Frames(int count)
@@ -69,16 +118,44 @@ namespace Game.Tests
             Frames(2);
         }
 
+        /// <summary>The phone's back key (Escape on a desktop), as the touch screen hands it on.</summary>
+        public void Back()
+        {
+            ScreenManager._instance.onBackKey();
+        }
+
+        /// <summary>Back to the main menu; on the map the back key closes its panel first, as a player leaves it.</summary>
+        public void Menu()
+        {
+            if (ScreenManager.updateableGameScreen == LevelPage.Instance && LevelPage.Instance.isPlayScreen)
+            {
+                Back();
+            }
+            if (ScreenManager.updateableGameScreen != MainPage.Instance)
+            {
+                ScreenManager._instance.setCurrentScreen(MainPage.Instance);
+            }
+            Frames(2);
+        }
+
         /// <summary>
-        /// Starts a level from the map as its Play button does; the map loads the sprite frames
-        /// the board draws with.
+        /// The main menu's Play with the player's progress at level: the map opens and its panel
+        /// slides in for that level.
         /// </summary>
+        public void Open_Map(int level)
+        {
+            MainPage.LevelNumber = level;
+            Menu();
+            Tap(240, 375);
+            Until(() => LevelPage.Instance.isPlayScreen);
+        }
+
+        /// <summary>The map's panel for the level, then its Play button.</summary>
         public void Start_Level(int level)
         {
-            ScreenManager._instance.setCurrentScreen(LevelPage.Instance);
-            Frames(2);
-            Toy_Blast.GamePlay.levelNumber = level;
-            ScreenManager._instance.setCurrentScreen(Toy_Blast.GamePlay.Instance);
+            Open_Map(level);
+            Tap(240, 620);
+            Until(() => ScreenManager.updateableGameScreen == Toy_Blast.GamePlay.Instance);
         }
 
         /// <summary>
@@ -104,6 +181,28 @@ namespace Game.Tests
         {
             Vector2 at = Toy_Blast.Code_Files.GamePlay.Cell_Center(row, col);
             Tap(at.X, at.Y);
+        }
+
+        /// <summary>
+        /// On a quiet board with every target met, a group of size cubes on the bottom row: its
+        /// tap wins, scoring 10 a cube.
+        /// </summary>
+        public void Win(int size = 2)
+        {
+            Checker(3);
+            foreach (Toy_Blast.Target target in Toy_Blast.GamePlay.Instance._list_of_target)
+            {
+                target.Target_count = target.Level_display_count = 0;
+            }
+            int bottom = Toy_Blast.GamePlay.rows - 1;
+            for (int col = 0; col < size; col++)
+            {
+                Toy_Blast.GamePlay._matrix[bottom, col] = "Move_Block1";
+            }
+            Tap_Cell(bottom, 0);
+            Until(() => ScreenManager.drawableGameScreen == GameSummary.Instance, 900);
+            // The summary slides in before it takes taps.
+            Frames(70);
         }
 
         public void Dispose()

@@ -83,9 +83,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A_timer_bomb_counts_down_as_it_falls_and_at_zero_loses_the_level()
+        public void A_timer_bomb_counts_down_as_it_falls_and_at_zero_the_offers_declined_end_in_the_failed_summary()
         {
             Board board = Start(17);
+            MainPage.TotalCoins = 0;
+            game.Until(() => ScreenManager._instance.Is_Any_Vidoe_Ad_Available());
             Put("Move_Block3", (8, 5), (8, 6));
             Put("Move_Block_Bmb1", (7, 5));
             board._bombMovesMatrix[7, 5] = 2;
@@ -96,9 +98,13 @@ namespace Game.Tests
 
             Put("Move_Block3", (0, 0), (0, 1));
             game.Tap_Cell(0, 0);
-            game.Until(() => ScreenManager.updateableGameScreen != board);
+            game.Until(() => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance, 900);
             Assert.Equal(0, board._bombMovesMatrix[8, 5]);
             Assert.True(Board.moves > 0);
+            game.Frames(70);
+            game.Tap(395, 335);
+            Assert.Same(GameSummary.Instance, ScreenManager.updateableGameScreen);
+            Assert.False(GameSummary.isLevelComplete);
         }
 
         [Fact]
@@ -132,6 +138,20 @@ namespace Game.Tests
             Assert.Single(Board.Neighbours(4, 6), cell => board._Bubble_matrix[cell.X, cell.Y]);
             Assert.Equal("Move_Duck", Board._matrix[4, 1]);
             Assert.Single(Board.Neighbours(6, 5), cell => Board._matrix[cell.X, cell.Y] == "Move_Crab");
+        }
+
+        [Fact]
+        public void A_hat_in_a_group_that_makes_a_special_is_counted_and_stays()
+        {
+            Board board = Start(28);
+            Toy_Blast.Target hats = board._list_of_target.Single(t => t.Index == "Hat");
+            int left = hats.Target_count;
+            Put("Move_Block3", (8, 0), (8, 1), (8, 2), (8, 3));
+            Put("Move_Hat3", (8, 4));
+            Move(8, 0);
+            Assert.Equal(left - 1, hats.Target_count);
+            Assert.StartsWith("Move_Hat", Board._matrix[8, 4]);
+            Assert.Contains(Board._matrix[8, 0], new[] { "Move_Vertical_Blast", "Move_Horizontal_Blast" });
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
-using System.Threading;
 using DBHelper;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
@@ -19,66 +19,16 @@ namespace Game.Tests
     /// Console dialogs are answered as the player would, once they are shown.
     /// </summary>
     [Collection("game")]
-    public class ScreensTests : IDisposable
+    public class ScreensTests
     {
         static readonly MethodInfo addEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic,
             new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2), typeof(bool) });
         readonly GameFixture game;
-        readonly TextWriter console = Console.Out;
-        readonly TextReader keyboard = Console.In;
-        readonly StringWriter output = new StringWriter();
-        readonly Player player = new Player();
 
         public ScreensTests(GameFixture game)
         {
             this.game = game;
-            Console.SetOut(output);
-            Console.SetIn(player);
-            ScreenManager._instance.setCurrentScreen(MainPage.Instance);
-            game.Frames(2);
-        }
-
-        public void Dispose()
-        {
-            Console.SetOut(console);
-            Console.SetIn(keyboard);
-            MainPage.LevelNumber = 1;
-        }
-
-        /// <summary>Answers each console dialog when the test gives the answer.</summary>
-        sealed class Player : TextReader
-        {
-            readonly SemaphoreSlim given = new SemaphoreSlim(0);
-            string answer;
-
-            public void Answer(string text)
-            {
-                answer = text;
-                given.Release();
-            }
-
-            public override string ReadLine()
-            {
-                given.Wait();
-                return answer;
-            }
-        }
-
-        int Printed(string text)
-        {
-            lock (Console.Out)
-            {
-                return output.ToString().Split(text).Length - 1;
-            }
-        }
-
-        /// <summary>Waits for the next dialog with this title and answers it.</summary>
-        void Dialog(string title, string answer, Action open)
-        {
-            int shown = Printed(title);
-            open();
-            game.Until(() => Printed(title) > shown);
-            player.Answer(answer);
+            game.Menu();
         }
 
         static tblScore Saved(int row)
@@ -93,13 +43,10 @@ namespace Game.Tests
 
         static ScreenManager Screens => ScreenManager._instance;
 
-        /// <summary>The map opened from the menu, with its marker landed and the panel open.</summary>
+        /// <summary>The map opened from the menu's Play, with its panel settled.</summary>
         void Open_Map(int level)
         {
-            MainPage.LevelNumber = level;
-            LevelPage.Instance.isPlayScreen = false;
-            Screens.setCurrentScreen(LevelPage.Instance);
-            game.Until(() => LevelPage.Instance.isPlayScreen);
+            game.Open_Map(level);
             game.Frames(100);
         }
 
@@ -129,9 +76,10 @@ namespace Game.Tests
         public void The_rate_button_reviews_and_opens_the_store_page()
         {
             new DatabaseHelperClass().UpdateInfo(3, "0");
+            int opened = game.Printed("StartActivity: android.intent.action.VIEW market://details?id=");
             game.Tap(230, 715);
             Assert.Equal("1", Saved(0).Review);
-            Assert.Equal(1, Printed("StartActivity: android.intent.action.VIEW market://details?id="));
+            Assert.Equal(opened + 1, game.Printed("StartActivity: android.intent.action.VIEW market://details?id="));
         }
 
         /// <summary>A new run's launch: the save is read again, and the splash's end counts it.</summary>
@@ -160,10 +108,11 @@ namespace Game.Tests
 
             db.UpdateInfo(4, "9");
             Launch();
+            int opened = game.Printed("market://details?id=");
             game.Tap(240, 480);
             Assert.Same(MainPage.Instance, ScreenManager.updateableGameScreen);
             Assert.Equal("1", Saved(0).Review);
-            Assert.Equal(1, Printed("market://details?id="));
+            Assert.Equal(opened + 1, game.Printed("market://details?id="));
             db.UpdateInfo(4, "14");
             Launch();
             Assert.Same(MainPage.Instance, ScreenManager.updateableGameScreen);
@@ -171,32 +120,49 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Back_asks_to_exit_on_the_menu_and_closes_what_is_open_elsewhere()
+        public void The_rate_prompt_follows_the_25th_level_won_and_once_rated_not_again_in_the_same_run()
         {
+            new DatabaseHelperClass().UpdateInfo(3, "0");
+            MainPage.GetCScoreList();
+            game.Start_Level(25);
+            game.Win();
+            game.Tap(342, 572);
+            game.Until(() => ScreenManager.updateableGameScreen == RatePopUp.Instance);
+            game.Frames(90);
+            game.Tap(240, 480);
+            Assert.Equal("1", Saved(0).Review);
+
+            game.Start_Level(25);
+            game.Win();
+            game.Tap(342, 572);
+            game.Until(() => ScreenManager.updateableGameScreen == LevelPage.Instance);
+            game.Frames(10);
+            Assert.Same(LevelPage.Instance, ScreenManager.updateableGameScreen);
+        }
+
+        [Fact]
+        public void Back_on_the_map_closes_the_panel_then_leaves_and_on_the_menu_asks_to_exit()
+        {
+            Open_Map(1);
+            game.Back();
+            Assert.False(LevelPage.Instance.isPlayScreen);
+            game.Back();
+            Assert.Same(MainPage.Instance, ScreenManager.updateableGameScreen);
+
             // What AndroidGameActivity.OnCreate sets, which the fixture does not run.
             Microsoft.Xna.Framework.Game.Activity = game.Activity;
-            game.Activity.Window.DecorView.SystemUiVisibility = 0;
             const string exit = "[Dialog] Do you want to exit ?";
-            Dialog(exit, "No", Screens.onBackKey);
-            Dialog(exit, "", Screens.onBackKey);
-            game.Until(() => game.Activity.Window.DecorView.SystemUiVisibility != 0);
-            Assert.Equal(0, Printed("moved to the background"));
-            Dialog(exit, "Yes", Screens.onBackKey);
-            game.Until(() => Printed("Activity: moved to the background") == 1);
-            Assert.Same(MainPage.Instance, ScreenManager.updateableGameScreen);
-
-            Open_Map(1);
-            Screens.onBackKey();
-            Assert.False(LevelPage.Instance.isPlayScreen);
-            Screens.onBackKey();
-            Assert.Same(MainPage.Instance, ScreenManager.updateableGameScreen);
-
-            Toy_Blast.GamePlay.levelNumber = 1;
-            Screens.setCurrentScreen(Toy_Blast.GamePlay.Instance);
-            Screens.onBackKey();
-            Assert.Same(MessageBox.Instance, ScreenManager.updateableGameScreen);
-            Screens.onBackKey();
-            Assert.Same(Toy_Blast.GamePlay.Instance, ScreenManager.updateableGameScreen);
+            foreach (string stay in new[] { "No", "" })
+            {
+                game.Activity.Window.DecorView.SystemUiVisibility = 0;
+                game.Dialog(exit, stay, game.Back);
+                game.Until(() => game.Activity.Window.DecorView.SystemUiVisibility != 0);
+            }
+            int left = game.Printed("the game ends");
+            game.Frames(5);
+            Assert.Equal(left, game.Printed("the game ends"));
+            game.Dialog(exit, "Yes", game.Back);
+            game.Until(() => game.Printed("Activity: moved to the background, the game ends") == left + 1);
         }
 
         /// <summary>What OnCreate does on a new run: Facebook starts again from the kept token.</summary>
@@ -211,7 +177,7 @@ namespace Game.Tests
         string Log_In()
         {
             FacebookIntegration facebook = game.Activity.myfacebookvar;
-            Dialog("[Dialog] Facebook: log in", "Log in", () => game.Tap(340, 625));
+            game.Dialog("[Dialog] Facebook: log in", "Log in", () => game.Tap(340, 625));
             game.Until(() => facebook.is_successful_connected);
             string result = facebook.connecting_status;
             game.Tap(250, 645);
@@ -227,7 +193,7 @@ namespace Game.Tests
             game.Tap(340, 625);
             Assert.True(facebook.fb_login_start);
             Assert.Equal("Connecting to facebook....", facebook.connecting_status);
-            player.Answer("Log in");
+            game.Answer("Log in");
             game.Until(() => facebook.is_successful_connected);
             Assert.Contains("Successfully synchronised", facebook.connecting_status);
             Assert.Equal("Continue", MainPage.Instance.button_text);
@@ -235,15 +201,27 @@ namespace Game.Tests
             Assert.False(facebook.fb_login_start);
             Assert.Equal(1, facebook.login_status_button);
             game.Until(() => facebook.profilePicture != null);
-            Screens.setCurrentScreen(LevelPage.Instance);
+            game.Open_Map(MainPage.LevelNumber);
             Assert.Same(facebook.profilePicture, Field(LevelPage.Instance, "fb_picture"));
 
             Screens.setCurrentScreen(MainPage.Instance);
             facebook = Restart();
             Assert.Equal(1, facebook.login_status_button);
             game.Until(() => facebook.profilePicture != null);
+            game.Frames(30);
             game.Tap(340, 625);
             Assert.Equal(0, facebook.login_status_button);
+
+            // Logged out: no picture on the map, and a level won reaches no server.
+            string server = Directory.GetFiles(Path.Combine(game.Home, "Documents"), "playfab_*.json").Single();
+            string kept = File.ReadAllText(server);
+            game.Open_Map(1);
+            Assert.Same(Screens.blank, Field(LevelPage.Instance, "fb_picture"));
+            game.Tap(240, 620);
+            game.Until(() => ScreenManager.updateableGameScreen == Toy_Blast.GamePlay.Instance);
+            game.Win();
+            game.Frames(30);
+            Assert.Equal(kept, File.ReadAllText(server));
             Assert.Equal(0, Restart().login_status_button);
         }
 
@@ -285,10 +263,11 @@ namespace Game.Tests
             MainPage.TotalCoins = 30;
             Open_Map(1);
             game.Until(() => Screens.Is_Any_Vidoe_Ad_Available());
+            int tracked = game.Printed("Analytics event: User_Rewarded_Coins_google");
             game.Tap(410, 60);
             Assert.Equal(40, MainPage.TotalCoins);
             Assert.Equal("40", Saved(1).TotalCoin);
-            Assert.Equal(1, Printed("Analytics event: User_Rewarded_Coins_google"));
+            Assert.Equal(tracked + 1, game.Printed("Analytics event: User_Rewarded_Coins_google"));
             Assert.False(Screens.Is_Any_Vidoe_Ad_Available());
             Assert.Equal(10, ((System.Collections.IList)Field(Screens._coin_reward, "_coins")).Count);
         }
@@ -303,7 +282,7 @@ namespace Game.Tests
             Assert.Equal(3, MainPage.Instance.adventure_starList_[1]);
             Open_Map(3);
             Assert.Equal(3, LevelPage.Instance.calculateLevel);
-            Screens.onBackKey();
+            game.Back();
 
             game.Tap(334, 590);
             game.Frames(5);
@@ -313,10 +292,14 @@ namespace Game.Tests
             Assert.Equal(2, LevelPage.Instance.calculateLevel);
             int targets = LevelMatrix.Instance.Data(2).GetProperty("targets").GetArrayLength();
             Assert.Equal(targets, Toy_Blast.GamePlay.Instance._list_of_target.Count);
+            // Back closes a tapped panel, and it stays closed.
+            game.Back();
+            game.Frames(5);
+            Assert.False(LevelPage.Instance.isPlayScreen);
         }
 
         [Fact]
-        public void The_second_booster_unlocks_at_level_50_with_three_uses_saved()
+        public void The_second_booster_unlocks_at_level_50_and_chosen_on_the_panel_is_spent_and_placed_on_the_board_once()
         {
             LevelPage.Instance.is_active_power[1] = false;
             Open_Map(50);
@@ -324,6 +307,21 @@ namespace Game.Tests
             Assert.Equal(3, LevelPage.Instance._power_count[1]);
             Assert.Equal("3", Saved(2).Launch);
             Assert.Equal("1", Saved(2).Sound);
+
+            game.Tap(238, 507);
+            Assert.True(LevelPage.Instance.selected_power[1]);
+            game.Tap(240, 620);
+            game.Until(() => ScreenManager.updateableGameScreen == Toy_Blast.GamePlay.Instance);
+            Assert.Single(Toy_Blast.GamePlay._matrix.Cast<string>(), v => v == "Move_Bomb_Blast");
+            Assert.Equal(2, LevelPage.Instance._power_count[1]);
+            Assert.Equal("2", Saved(2).Launch);
+
+            // The pause box's restart lays the board again without it.
+            game.Back();
+            game.Frames(70);
+            game.Tap(240, 415);
+            game.Until(() => ScreenManager.updateableGameScreen == Toy_Blast.GamePlay.Instance);
+            Assert.DoesNotContain("Move_Bomb_Blast", Toy_Blast.GamePlay._matrix.Cast<string>());
         }
 
         [Fact]
@@ -344,7 +342,7 @@ namespace Game.Tests
 
             LevelPage.Instance._power_count[0] = 0;
             game.Tap(158, 520);
-            Dialog("[Dialog] Not Enough Cookies", "Ok", () => game.Tap(320, 555));
+            game.Dialog("[Dialog] Not Enough Cookies", "Ok", () => game.Tap(320, 555));
             game.Until(() => ScreenManager.updateableGameScreen == LevelPage.Instance);
             Assert.Equal(0, LevelPage.Instance._power_count[0]);
             Assert.Equal(10, MainPage.TotalCoins);
@@ -368,7 +366,7 @@ namespace Game.Tests
         public void A_vertical_drag_scrolls_the_map_up_to_its_last_level_and_back_down_to_its_start()
         {
             Open_Map(1);
-            Screens.onBackKey();
+            game.Back();
             float start = (float)Field(LevelPage.Instance, "CurrentYCord");
             Drag(240, 200, 40, 5);
             Assert.True((float)Field(LevelPage.Instance, "CurrentYCord") > start);

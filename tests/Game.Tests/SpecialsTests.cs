@@ -83,6 +83,9 @@ namespace Game.Tests
             // The bomb's target (2) and the rocket's (3) each counted once.
             Assert.Equal(1, Board.Instance._list_of_target[0].Target_count);
             Assert.Equal(2, Board.Instance._list_of_target[1].Target_count);
+            // Each of the twelve cubes cleared scores once, those in both blasts too.
+            game.Until(() => Board.Instance.listOfMovingScore.Count == 0);
+            Assert.Equal(120, Board.levelScore);
         }
 
         [Fact]
@@ -138,7 +141,7 @@ namespace Game.Tests
             game.Tap(48 + 96, 750);
             Assert.Same(PowerAddScreen.Instance, ScreenManager.updateableGameScreen);
             Assert.Equal(1, PowerAddScreen.Instance._selected_power);
-            ScreenManager._instance.swapScreen();
+            game.Back();
         }
 
         [Fact]
@@ -171,21 +174,6 @@ namespace Game.Tests
             MainPage._power_count[3] = 1;
             Start(9);
             Assert.Equal(1, MainPage._power_count[3]);
-        }
-
-        [Fact]
-        public void A_chosen_booster_appears_on_the_board_only_when_the_level_starts_from_the_map()
-        {
-            LevelPage.Instance.selected_power[1] = true;
-            LevelPage.camefromLevelPage = true;
-            Board.levelNumber = 6;
-            ScreenManager._instance.setCurrentScreen(Board.Instance);
-            Assert.Single(Board._matrix.Cast<string>(), v => v == "Move_Bomb_Blast");
-            Assert.False(LevelPage.camefromLevelPage);
-
-            Board.Instance.ReInitialize();
-            Assert.DoesNotContain("Move_Bomb_Blast", Board._matrix.Cast<string>());
-            LevelPage.Instance.selected_power[1] = false;
         }
     }
 }

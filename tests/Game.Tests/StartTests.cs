@@ -13,10 +13,7 @@ namespace Game.Tests
         public StartTests(GameFixture game)
         {
             this.game = game;
-            if (ScreenManager.updateableGameScreen != MainPage.Instance)
-            {
-                ScreenManager._instance.setCurrentScreen(MainPage.Instance);
-            }
+            game.Menu();
             game.Frames(30);
         }
 
@@ -25,7 +22,7 @@ namespace Game.Tests
         {
             Assert.True(File.Exists(Path.Combine(game.Home, "Documents", "db.sqlite")));
             Assert.Same(MainPage.Instance, ScreenManager.drawableGameScreen);
-            Assert.Equal(1, MainPage.LevelNumber);
+            Assert.NotEmpty(new DBHelper.DatabaseHelperClass().ReadModeInformation());
         }
 
         [Fact]

@@ -104,6 +104,7 @@ namespace Shared.Helpers
         public void Reviewed()
         {
             _reviewed = true;
+            MainPage.settingArray[2] = 1;
 
             // If storing fails, the reviewed flag holds only for this process.
             try

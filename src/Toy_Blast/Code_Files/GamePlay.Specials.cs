@@ -177,7 +177,8 @@ namespace Toy_Blast.Code_Files
                 {
                     continue;
                 }
-                if (Color_Of(_matrix[cell.X, cell.Y]) > 0)
+                // A cube already queued for a hit is scored by the blast that queued it.
+                if (Color_Of(_matrix[cell.X, cell.Y]) > 0 && !_listOfMatchedBlock.Exists(b => b.Row == cell.X && b.Col == cell.Y))
                 {
                     score += points_per_piece;
                 }

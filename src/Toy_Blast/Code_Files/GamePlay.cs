@@ -175,7 +175,12 @@ namespace Toy_Blast.Code_Files
             GameSummary.Instance.gameSummaryImage = LoadAsset<Texture2D>("gamePage\\summary");
             GameSummary.Instance.effect = LoadAsset<Texture2D>("gamePage\\effect");
 
-            foreach (string name in System.IO.File.ReadAllLines(System.IO.Path.Combine(AppContext.BaseDirectory, "Content", "animation", "skeletons.txt")))
+            string[] names;
+            using (System.IO.StreamReader reader = new System.IO.StreamReader(TitleContainer.OpenStream("Content/animation/skeletons.txt")))
+            {
+                names = reader.ReadToEnd().Split('\n');
+            }
+            foreach (string name in names)
             {
                 if (name.Trim() != "")
                 {
@@ -450,9 +455,14 @@ namespace Toy_Blast.Code_Files
             }
             Damage_Neighbours(group, color.ToString());
             string special = Special_For_Group(group.Count, color);
-            if (special != null)
+            // Hats and jars take their hit through Block, as in a small group; the cubes fly into
+            // the special, which lands on the tapped cell or, for a hat or jar there, on a cube.
+            List<Block> cubes = blocks.FindAll(b => _matrix[b.Row, b.Col].StartsWith("Move_Block"));
+            if (special != null && cubes.Count >= 2)
             {
-                _listOfSpecialCreate.Add(new SpecialGemCreation(blocks, row, col, special));
+                Block at = cubes.Find(b => b.Row == row && b.Col == col) ?? cubes[0];
+                _listOfMatchedBlock.AddRange(blocks.FindAll(b => !cubes.Contains(b)));
+                _listOfSpecialCreate.Add(new SpecialGemCreation(cubes, at.Row, at.Col, special));
                 AudioManager.PlaySound("special" + MainPage.ran.Next(0, 4));
             }
             else
@@ -890,7 +900,7 @@ namespace Toy_Blast.Code_Files
             {
                 screenManager.swapScreen();
             }
-            if (moves <= 0 && !isLevelWon)
+            if ((moves <= 0 || Is_Level_Lost()) && !isLevelWon)
             {
                 Out_Of_Moves();
             }
