@@ -76,6 +76,17 @@ namespace Game.Tests
             game.Tap_Cell(bottom, 0);
         }
 
+        /// <summary>Level 1 with 60 coins and a video loaded, played to its last move: the video is offered.</summary>
+        void Video_Offered()
+        {
+            Start(1);
+            MainPage.TotalCoins = 60;
+            game.Until(() => Screens.Is_Any_Vidoe_Ad_Available());
+            Last_Move();
+            game.Until(() => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance, 900);
+            game.Frames(70);
+        }
+
         [Fact]
         public void The_summary_keeps_the_best_score_and_its_buttons_retry_go_on_to_the_next_level_and_home()
         {
@@ -118,12 +129,7 @@ namespace Game.Tests
         [Fact]
         public void Out_of_moves_the_video_declined_leads_to_moves_for_coins_and_closed_to_the_failed_summary_which_retries()
         {
-            Start(1);
-            MainPage.TotalCoins = 60;
-            game.Until(() => Screens.Is_Any_Vidoe_Ad_Available());
-            Last_Move();
-            game.Until(() => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance, 900);
-            game.Frames(70);
+            Video_Offered();
             game.Tap(395, 335);
             Assert.Same(BuyScreen.Instance, ScreenManager.updateableGameScreen);
             game.Frames(70);
@@ -141,12 +147,7 @@ namespace Game.Tests
         [Fact]
         public void Out_of_moves_the_video_gives_moves_then_coins_buy_five_then_with_neither_the_level_fails()
         {
-            Start(1);
-            MainPage.TotalCoins = 60;
-            game.Until(() => Screens.Is_Any_Vidoe_Ad_Available());
-            Last_Move();
-            game.Until(() => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance, 900);
-            game.Frames(70);
+            Video_Offered();
             game.Tap(240, 529);
             Assert.Same(Toy_Blast.GamePlay.Instance, ScreenManager.updateableGameScreen);
             Assert.Equal(5, Toy_Blast.GamePlay.moves);

@@ -294,6 +294,9 @@ namespace Game.Tests
             Assert.Equal(targets, Toy_Blast.GamePlay.Instance._list_of_target.Count);
             // Back closes a tapped panel, and it stays closed.
             game.Back();
+            game.Tap(76, 585);
+            Assert.Equal(1, LevelPage.Instance.calculateLevel);
+            game.Back();
             game.Frames(5);
             Assert.False(LevelPage.Instance.isPlayScreen);
         }
