@@ -697,8 +697,8 @@ namespace Shared
         {
             // Back on the main page asks to exit. On other normal pages it opens the message box
             // over the page; with an overlay open it closes it, and a rewarded video popup counts
-            // as closed without reward. The level page and game summary handle back themselves,
-            // and the splash ignores it.
+            // as closed without reward, the moves offer as closed by its button. The level page and
+            // game summary handle back themselves, and the splash ignores it.
             if(updateableGameScreen == MainPage.Instance)
             {
                 ShowExitDialog();               
@@ -712,6 +712,12 @@ namespace Shared
                 else if (updateableGameScreen == RewardVideoPopUp.Instance)
                 {
                     Toy_Blast.GamePlay.Instance.UserClosedVideoWithoutReward();
+                }
+                else if (updateableGameScreen == Toy_Blast.BuyScreen.Instance)
+                {
+                    Toy_Blast.BuyScreen.isBuyScreen = false;
+                    Toy_Blast.GamePlay.Instance.canGoFurther = true;
+                    swapScreen();
                 }
                 else
                 {

@@ -242,16 +242,57 @@ namespace Game.Tests
             Assert.False(Board.Fill_Board());
         }
 
+        /// <summary>The first count cells of the board, row by row, made cubes of colour 1; the first is tapped.</summary>
+        void Tap_Group(int count)
+        {
+            Point first = new Point(-1, -1);
+            for (int row = 0; row < Toy_Blast.GamePlay.rows && count > 0; row++)
+            {
+                for (int col = 0; col < Toy_Blast.GamePlay.cols && count > 0; col++)
+                {
+                    if (Toy_Blast.GamePlay._matrix[row, col] != "None")
+                    {
+                        Toy_Blast.GamePlay._matrix[row, col] = "Move_Block1";
+                        first = first.X < 0 ? new Point(row, col) : first;
+                        count--;
+                    }
+                }
+            }
+            game.Tap_Cell(first.X, first.Y);
+            game.Until(() => Board.listOfMovingScore.Count == 0);
+        }
+
         [Fact]
-        public void Stars_are_earned_as_the_score_passes_each_star_score()
+        public void A_star_is_earned_when_the_score_reaches_its_star_score_and_the_third_of_1500_is_saved()
         {
             Start(1);
-            Board.bar_length = 0;
-            Board.InterSectWithBar(299 * Toy_Blast.GamePlay.stepSize);
-            Assert.Equal(0, Toy_Blast.GamePlay.levelStar);
-            Board.InterSectWithBar(600 * Toy_Blast.GamePlay.stepSize);
-            Assert.Equal(2, Toy_Blast.GamePlay.levelStar);
-            Assert.Equal(2, Toy_Blast.GamePlay.starCount);
+            Tap_Group(30);
+            Assert.Equal(300, Toy_Blast.GamePlay.levelScore);
+            Assert.Equal(1, Toy_Blast.GamePlay.levelStar);
+
+            // Level 12's stars are 600, 1000 and 1500: two boards of one colour pass them all.
+            Start(12);
+            Tap_Group(100);
+            Settle();
+            game.Checker(3);
+            Tap_Group(100);
+            Assert.True(Toy_Blast.GamePlay.levelScore >= 1500);
+            Assert.Equal(3, Toy_Blast.GamePlay.levelStar);
+            Settle();
+            game.Win();
+            Assert.Equal("3", new DBHelper.DatabaseHelperClass().ReadLevelInfo(12).Star);
+        }
+
+        [Fact]
+        public void Back_on_the_video_offer_and_then_on_the_moves_for_coins_offer_counts_as_their_close()
+        {
+            Video_Offered();
+            game.Back();
+            Assert.Same(BuyScreen.Instance, ScreenManager.updateableGameScreen);
+            game.Back();
+            game.Until(() => ScreenManager.updateableGameScreen == GameSummary.Instance);
+            Assert.False(GameSummary.isLevelComplete);
+            Assert.Equal(60, MainPage.TotalCoins);
         }
     }
 }

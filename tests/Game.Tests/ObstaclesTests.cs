@@ -83,10 +83,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A_timer_bomb_counts_down_as_it_falls_and_at_zero_the_offers_declined_end_in_the_failed_summary()
+        public void A_timer_bomb_counts_down_as_it_falls_and_at_zero_ends_the_level_at_once_without_offers()
         {
             Board board = Start(17);
-            MainPage.TotalCoins = 0;
+            MainPage.TotalCoins = 60;
             game.Until(() => ScreenManager._instance.Is_Any_Vidoe_Ad_Available());
             Put("Move_Block3", (8, 5), (8, 6));
             Put("Move_Block_Bmb1", (7, 5));
@@ -98,13 +98,11 @@ namespace Game.Tests
 
             Put("Move_Block3", (0, 0), (0, 1));
             game.Tap_Cell(0, 0);
-            game.Until(() => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance, 900);
+            game.Until(() => ScreenManager.updateableGameScreen == GameSummary.Instance, 900);
             Assert.Equal(0, board._bombMovesMatrix[8, 5]);
             Assert.True(Board.moves > 0);
-            game.Frames(70);
-            game.Tap(395, 335);
-            Assert.Same(GameSummary.Instance, ScreenManager.updateableGameScreen);
             Assert.False(GameSummary.isLevelComplete);
+            Assert.Equal(60, MainPage.TotalCoins);
         }
 
         [Fact]
@@ -141,7 +139,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A_hat_in_a_group_that_makes_a_special_is_counted_and_stays()
+        public void A_hat_or_a_bubble_in_a_group_that_makes_a_special_is_counted_and_the_hat_stays()
         {
             Board board = Start(28);
             Toy_Blast.Target hats = board._list_of_target.Single(t => t.Index == "Hat");
@@ -152,6 +150,15 @@ namespace Game.Tests
             Assert.Equal(left - 1, hats.Target_count);
             Assert.StartsWith("Move_Hat", Board._matrix[8, 4]);
             Assert.Contains(Board._matrix[8, 0], new[] { "Move_Vertical_Blast", "Move_Horizontal_Blast" });
+
+            board = Start(27);
+            Toy_Blast.Target bubbles = board._list_of_target.Single(t => t.Index == "Bubble");
+            left = bubbles.Target_count;
+            // The level's bubbles are on (8, 0) and (8, 1).
+            Put("Move_Block3", (8, 0), (8, 1), (8, 2), (8, 3), (8, 4));
+            Move(8, 0);
+            Assert.Equal(left - 2, bubbles.Target_count);
+            Assert.False(board._Bubble_matrix[8, 0] || board._Bubble_matrix[8, 1]);
         }
     }
 }

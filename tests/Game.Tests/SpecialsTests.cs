@@ -113,14 +113,18 @@ namespace Game.Tests
             Assert.NotEqual("Blank", Board._matrix[8, 5]);
             Assert.Equal(1, Board.Instance._list_of_target[0].Target_count);
 
-            // A colour blast and a bomb: every cube of its colour becomes a bomb and fires.
-            Start(8);
-            Put("Move_Color_Blast_1", (4, 4));
+            // A colour blast and a bomb: every cube of its colour becomes a bomb and fires, each
+            // counted for its colour; the bombs' squares apart, each of their 36 cubes scores.
+            Start(11);
+            Put("Move_Block5", (1, 1), (1, 6), (7, 1), (7, 6));
+            Put("Move_Color_Blast_5", (4, 4));
             Put("Move_Bomb_Blast", (4, 5));
             game.Tap_Cell(4, 4);
-            game.Until(() => Board._matrix.Cast<string>().Count(v => v == "Move_Bomb_Blast") > 20);
+            game.Until(() => Board._matrix.Cast<string>().Count(v => v == "Move_Bomb_Blast") == 4);
             Blasts();
-            Assert.All(Board._matrix.Cast<string>(), v => Assert.Equal("Blank", v));
+            game.Until(() => Board.Instance.listOfMovingScore.Count == 0);
+            Assert.Equal(30 - 4, Board.Instance._list_of_target[1].Target_count);
+            Assert.Equal(360, Board.levelScore);
         }
 
         [Fact]

@@ -274,14 +274,20 @@ namespace Toy_Blast.Code_Files
                     {
                         continue;
                     }
-                    if ((as_rockets || as_bombs) && Is_Cube(_matrix[r, c]))
-                    {
-                        _matrix[r, c] = as_bombs ? "Move_Bomb_Blast" : rockets[MainPage.ran.Next(0, 2)];
-                    }
                     cells.Add(new Point(r, c));
                 }
             }
             Blast(cells, row, col, true, as_rockets || as_bombs ? 20 : 0);
+            // Scored above as cubes, they count for their colour as they turn into the special.
+            foreach (Point cell in cells)
+            {
+                if ((as_rockets || as_bombs) && Is_Cube(_matrix[cell.X, cell.Y]))
+                {
+                    if (ResourcesToCollect(_matrix[cell.X, cell.Y], out pos))
+                        _listOfCollect.Add(new Collect(cell.X, cell.Y, pos));
+                    _matrix[cell.X, cell.Y] = as_bombs ? "Move_Bomb_Blast" : rockets[MainPage.ran.Next(0, 2)];
+                }
+            }
             _listofBurst.Add(new BurstAnimation(_sprites["color_effect1"]._source, Cell_Center(row, col), Color.White, 40, 0, 0.5f));
             AudioManager.PlaySound("MagnetShoot");
         }

@@ -455,9 +455,9 @@ namespace Toy_Blast.Code_Files
             }
             Damage_Neighbours(group, color.ToString());
             string special = Special_For_Group(group.Count, color);
-            // Hats and jars take their hit through Block, as in a small group; the cubes fly into
-            // the special, which lands on the tapped cell or, for a hat or jar there, on a cube.
-            List<Block> cubes = blocks.FindAll(b => _matrix[b.Row, b.Col].StartsWith("Move_Block"));
+            // Hats, jars and bubbled cubes take their hit through Block, as in a small group; the
+            // other cubes fly into the special, which lands on the tapped cell or else on a cube.
+            List<Block> cubes = blocks.FindAll(b => _matrix[b.Row, b.Col].StartsWith("Move_Block") && !_Bubble_matrix[b.Row, b.Col]);
             if (special != null && cubes.Count >= 2)
             {
                 Block at = cubes.Find(b => b.Row == row && b.Col == col) ?? cubes[0];
@@ -676,10 +676,12 @@ namespace Toy_Blast.Code_Files
 
         /// <summary>
         /// Offers a video for moves while one is available, then moves for coins to a player who
-        /// has 50, then ends the level.
+        /// has 50, then ends the level. A timer bomb at zero ends it at once: moves defuse nothing.
         /// </summary>
         void Out_Of_Moves()
         {
+            if (Is_Level_Lost())
+                outOfMovesStep = 2;
             if (outOfMovesStep == 0)
             {
                 outOfMovesStep = 1;
@@ -741,11 +743,11 @@ namespace Toy_Blast.Code_Files
         }
 
         /// <summary>
-        /// Called as the score bar grows: each star score passed earns its star.
+        /// Called as the score bar grows: each star score the level's score reaches earns its star.
         /// </summary>
         public void InterSectWithBar(float barLength)
         {
-            while (levelStar < 3 && barLength >= _star_scores[levelStar] * stepSize)
+            while (levelStar < 3 && levelScore >= _star_scores[levelStar])
             {
                 _supernova_particle_effects.Add(new SuperNova_Particle_Effect("game_star", Star_Position(levelStar)));
                 levelStar++;
