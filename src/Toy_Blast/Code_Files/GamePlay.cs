@@ -648,8 +648,8 @@ namespace Toy_Blast.Code_Files
         }
 
         /// <summary>
-        /// Every target reached wins; otherwise, out of moves, more moves are offered before the
-        /// level is lost.
+        /// Every target reached wins; a timer bomb at zero loses at once, as moves defuse nothing;
+        /// otherwise, out of moves, more moves are offered before the level is lost.
         /// </summary>
         void Check_Level_End()
         {
@@ -662,7 +662,12 @@ namespace Toy_Blast.Code_Files
                 _listOfSpineAnimations.Add(missionComplete);
                 AudioManager.PlaySound("win");
             }
-            else if (moves <= 0 || Is_Level_Lost())
+            else if (Is_Level_Lost())
+            {
+                canDetectTouch = false;
+                Level_Failed();
+            }
+            else if (moves <= 0)
             {
                 canDetectTouch = false;
                 outOfMovesStep = 0;
@@ -676,12 +681,10 @@ namespace Toy_Blast.Code_Files
 
         /// <summary>
         /// Offers a video for moves while one is available, then moves for coins to a player who
-        /// has 50, then ends the level. A timer bomb at zero ends it at once: moves defuse nothing.
+        /// has 50, then ends the level.
         /// </summary>
         void Out_Of_Moves()
         {
-            if (Is_Level_Lost())
-                outOfMovesStep = 2;
             if (outOfMovesStep == 0)
             {
                 outOfMovesStep = 1;
@@ -902,7 +905,7 @@ namespace Toy_Blast.Code_Files
             {
                 screenManager.swapScreen();
             }
-            if ((moves <= 0 || Is_Level_Lost()) && !isLevelWon)
+            if (moves <= 0 && !isLevelWon)
             {
                 Out_Of_Moves();
             }
