@@ -33,12 +33,9 @@ namespace Panda_Farm_Android
         {
             base.OnCreate(bundle);
 
-            // Only the first activity is kept in _instance, which the feedback helper uses to open
+            // The newest activity is kept in _instance, which the feedback helper uses to open
             // the store.
-            if (_instance == null)
-            {
-                _instance = this;
-            }
+            _instance = this;
             
             DBHelper.DatabaseHelperClass dbmanager = new DBHelper.DatabaseHelperClass();
             dbmanager.CreateDatabase();

@@ -76,8 +76,6 @@ namespace Shared
 
         private void AfterRequest(IAsyncResult result)
         {
-            // Set before the response is read, so it also becomes true when the request fails.
-            IsResponseCome = true;
             try
             {
                 response = request.EndGetResponse(result);
@@ -94,6 +92,8 @@ namespace Shared
             finally 
             {               
                 var fred =  response;
+                // Set once the response is read, and also when the request fails.
+                IsResponseCome = true;
 
             }
         }

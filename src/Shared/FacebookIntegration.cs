@@ -266,6 +266,7 @@ namespace Shared
         }
         private void WebClient_DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs args)
         {
+            ((WebClient)sender).Dispose();
             try
             {
                 if (!args.Cancelled && args.Error == null)

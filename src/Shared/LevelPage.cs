@@ -1275,12 +1275,12 @@ namespace Shared
             Toy_Blast.LevelMatrix.Instance.Level(this.calculateLevel);
             isPlayScreen = true;
             screenManager.tweenManager.killTarget(_tweenObject);
-            // The panel starts 500 pixels off to the side; only X is tweened, so the Y offset
-            // stays 0 for the slide.
+            // The panel starts 500 pixels up; only Y is tweened, so the X offset (the icons'
+            // extra scale in Target_Screen_Draw) stays 0 for the slide.
             _tweenObject.Location = new Vector2(0, -500);
             Timeline.createSequence()
                 .beginSequence()
-                .push(Tween.to(_tweenObject, (int)TweenMemberType.Location_X, 1.5f)
+                .push(Tween.to(_tweenObject, (int)TweenMemberType.Location_Y, 1.5f)
                 .target(0)
                 .ease(TweenEquations.easeOutElastic))
                 .end()

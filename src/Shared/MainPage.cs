@@ -772,8 +772,8 @@ namespace Shared
                 }
                 else
                 {
-                    // The cached star count only ever goes up, but the database row is updated
-                    // with the latest stars and score even when they are lower.
+                    // The cached star count only ever goes up, and UpdateLevelInfo keeps the
+                    // row's higher stars and higher score.
                     if (Instance.adventure_starList_[GamePlay.levelNumber - 1] < GamePlay.levelStar)
                     {
                         Instance.adventure_starList_[GamePlay.levelNumber - 1] = GamePlay.levelStar;

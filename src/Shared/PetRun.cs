@@ -30,6 +30,7 @@ namespace Shared
         /// </summary>
         public PetRun(int index, float x, float y)
         {
+            Toy_Name = GamePlay.Instance._listof_toys[index].ToyName();
             _position = new Vector2(x, y);
             bool isFlip = false;
 

@@ -97,10 +97,9 @@ namespace Shared
                    
                     if (screenManager.screen_orientation == ScreenManager.Orientation.Landscape)
                     {
-                        // In landscape a tap on the video only stops reading gestures. In portrait
-                        // the same tap calls ShowInterStitialAd(false).
                         if (screenManager.checkPoints(new Rectangle((Device_Width - width) / 2, 320, width, height)) == true)
                         {
+                            screenManager.ShowInterStitialAd(false);
                             break;
                         }
                         // This is where the close button is drawn once the tween offset is 0. Any

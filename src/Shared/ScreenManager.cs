@@ -385,14 +385,17 @@ namespace Shared
         /// Allows the screen to run logic, such as updating the transition position.
         /// </summary>
         /// <param name="gameTime"></param>
+        ButtonState lastBack;
         public override void Update(GameTime gameTime)
         {
             // Android's back key reports as GamePad Back. A press that lasts several frames calls
-            // onBackKey on each frame.
-            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
+            // onBackKey once, on its first frame.
+            ButtonState back = GamePad.GetState(PlayerIndex.One).Buttons.Back;
+            if (back == ButtonState.Pressed && lastBack != ButtonState.Pressed)
             {
                 onBackKey();
             }
+            lastBack = back;
             // Only the top screen updates. The faded screen behind it is drawn but frozen.
             gameScreens[gameScreens.IndexOf(updateableGameScreen)].Update(gameTime);
             tweenManager.update((float)gameTime.ElapsedGameTime.TotalSeconds);
@@ -514,7 +517,7 @@ namespace Shared
 
                 TweenEngine.Timeline.createParallel().
                beginParallel().
-               push(TweenEngine.Tween.to(_tweenObject, 1, 1f).target(target.X, target.Y).ease(TweenEngine.TweenEquations.easeNone)).push(TweenEngine.Tween.to(_tweenObject, 5, 2f).target(0.1f, 0.1f).ease(TweenEngine.TweenEquations.easeNone)).
+               push(TweenEngine.Tween.to(_tweenObject, 1, 1f).target(target.X, target.Y).ease(TweenEngine.TweenEquations.easeNone)).push(TweenEngine.Tween.to(_tweenObject, 3, 2f).target(0.1f, 0.1f).ease(TweenEngine.TweenEquations.easeNone)).
                end().Delay(0f).repeat(100, 0f)
                .
                start(tweenManager);

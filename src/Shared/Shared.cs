@@ -18,7 +18,7 @@ namespace Shared {
 			}
 		}
 
-		private static AudioManager audioManager;
+		private static AudioManager audioManager = new AudioManager();
 
 		public static void LoadSound(string contentName, string alias, global::Microsoft.Xna.Framework.Content.ContentManager contentManager)
 		{
@@ -589,9 +589,8 @@ namespace Shared {
 
 		public void SetAnimation(int animation_index)
 		{
-			// Ignored while a one-shot reaction is running. The flag is cleared only in
-			// state_Complete for panda and dog, so for other names only the first call takes
-			// effect.
+			// Ignored while a one-shot reaction is running. state_Complete clears the flag when
+			// the reaction on track 1 ends.
 			if (!isChangeAnimation)
 			{
 				if (Toy_Name == "dog")
@@ -683,6 +682,8 @@ namespace Shared {
 		/// </summary>
 		void state_Complete(Spine.AnimationState state, int trackIndex, int loopCount)
 		{
+			if (trackIndex == 1)
+				isChangeAnimation = false;
 			if (Toy_Name == "panda" || Toy_Name == "dog")
 			{
 				if (trackIndex == 1)

@@ -230,6 +230,7 @@ namespace Toy_Blast
                     else
                         GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect("iron_cage", new Vector2(GamePlay.leftGap + _col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + _row * GamePlay.imageHeight + GamePlay.imageHeight / 2)));
 
+                    GamePlay.Instance._is_adjacent_touch[_row, _col] = true;
                     GamePlay._matrix[_row, _col] = "Move_Easter_Egg";
                 }
                 else if (selected == "Fixed_Pig_Bank")

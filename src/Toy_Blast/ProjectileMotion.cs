@@ -99,8 +99,8 @@ namespace Toy_Blast
         {
 
             counter++;
-            position.X =(int)(currX + velocity_x);
-            position.Y = (int)(currY - velocity_y);
+            position.X = currX + velocity_x;
+            position.Y = currY - velocity_y;
             currX = position.X;
             currY = position.Y;
             // Gravity: vertical speed drops by 1.5 each frame. Screen y grows downward, so the

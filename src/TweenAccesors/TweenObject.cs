@@ -15,8 +15,7 @@ namespace TweenAccesors
 
     /// <summary>
     /// Tween ids of a TweenObject: Location_Y moves Y alone; Location_X and Location_XY both move
-    /// X and Y. So a Location_X tween given only X sends Y to 0 (by 0 when relative), and the
-    /// panel LevelPage starts at (0,-500) slides home.
+    /// X and Y. So a Location_X tween given only X sends Y to 0 (by 0 when relative).
     /// </summary>
     public class Vector2Accessor : TweenAccessor
     {

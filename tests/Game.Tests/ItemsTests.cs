@@ -28,9 +28,10 @@ namespace Game.Tests
 
         /// <summary>
         /// Paints every cube in colours 5 and 6 in turn, so none touch, then a pair of the given
-        /// colour at (row, col) and (row, col + 1); taps it and waits until play goes on.
+        /// colour at (row, col) and (row, col + 1); taps it and waits until play goes on and
+        /// watch, run each frame, holds.
         /// </summary>
-        void Hit(int row, int col, int color)
+        void Hit(int row, int col, int color, System.Func<bool> watch = null)
         {
             for (int r = 0; r < GamePlay.rows; r++)
                 for (int c = 0; c < GamePlay.cols; c++)
@@ -39,7 +40,7 @@ namespace Game.Tests
             GamePlay._matrix[row, col] = GamePlay._matrix[row, col + 1] = "Move_Block" + color;
             game.Tap_Cell(row, col);
             Assert.False(GamePlay.Instance.canDetectTouch);
-            game.Until(() => GamePlay.Instance.canDetectTouch);
+            game.Until(() => (watch == null || watch()) && GamePlay.Instance.canDetectTouch);
         }
 
         static int Left(int target) => GamePlay.Instance._list_of_target[target].Target_count;
@@ -79,16 +80,28 @@ namespace Game.Tests
         public void A_bowling_board_drops_a_pin_for_each_cell_hit_and_goes_with_its_last()
         {
             Start(33);
+            // Every pin thrown goes up and falls off the screen, by a pixel at most sideways.
+            var thrown = new System.Collections.Generic.Dictionary<Toy_Blast.ProjectileMotion, float>();
+            bool Straight()
+            {
+                foreach (Toy_Blast.ProjectileMotion pin in GamePlay.Instance.listOfProjectileStone)
+                {
+                    thrown.TryAdd(pin, pin.currX);
+                    Assert.InRange(pin.currX - thrown[pin], -1.5f, 1.5f);
+                }
+                return GamePlay.Instance.listOfProjectileStone.Count == 0;
+            }
             for (int i = 0; i < 4; i++)
-                Hit(6, 1, 1);
+                Hit(6, 1, 1, Straight);
             Assert.Equal(12, Left(0));
             Assert.Equal(2, GamePlay.Instance._listOfBowling.Count);
-            Hit(6, 1, 1);
+            Hit(6, 1, 1, Straight);
             Assert.Equal(10, Left(0));
             Assert.Single(GamePlay.Instance._listOfBowling);
             Assert.Equal(4, Count("Fixed_Bowling"));
             // The thrown pins have fallen off the screen.
             Assert.Empty(GamePlay.Instance.listOfProjectileStone);
+            Assert.Equal(10, thrown.Count);
         }
 
         [Fact]
