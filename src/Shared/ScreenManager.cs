@@ -381,11 +381,12 @@ namespace Shared
             base.Draw(gameTime);
         }
 
+        ButtonState lastBack;
+
         /// <summary>
         /// Allows the screen to run logic, such as updating the transition position.
         /// </summary>
         /// <param name="gameTime"></param>
-        ButtonState lastBack;
         public override void Update(GameTime gameTime)
         {
             // Android's back key reports as GamePad Back. A press that lasts several frames calls

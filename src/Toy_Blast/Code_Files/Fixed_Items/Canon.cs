@@ -174,15 +174,17 @@ namespace Toy_Blast.Code_Files.Fixed_Items
             // Reset to the first cannon image before the balls launch.
             Image.SetImagename("Cannon_1");
             _generated_ball = 0;
-            Generate_Nuts();
-            // With no cell to take a ball, the cannon is done at once, as when its balls land.
-            if (_list_of_target.Count == 0)
+            // With no cell to take a ball, Generate_Nuts would never end: the cannon is done at
+            // once, as when its balls land.
+            if (!Enumerable.Range(0, GamePlay.rows * GamePlay.cols).Any(i => GamePlay.Instance.CheckSimpleBlock(i / GamePlay.cols, i % GamePlay.cols) || GamePlay._matrix[i / GamePlay.cols, i % GamePlay.cols].Contains("Cry")))
             {
                 Matrix_value = "Fixed_Canon_One";
                 GamePlay.Instance._listOfMatrixUpdation.Remove(GamePlay.Instance._listOfMatrixUpdation.Find(x => x.row == Row && x.col == Col));
                 if (GamePlay.Instance._listOfMatrixUpdation.Count == 0 && !GamePlay.Instance.isCreateIce && !GamePlay.Instance.isCrystalChange)
                     GamePlay.Instance.Rearrange_finish();
+                return;
             }
+            Generate_Nuts();
             // Property index 2 is passed directly to the tween on the TweenObject; each ball flies
             // in a straight line for 1 s from the cannon to its cell.
             for (int _index = 0; _index < _list_of_target.Count; _index++)
@@ -192,9 +194,8 @@ namespace Toy_Blast.Code_Files.Fixed_Items
         public void Generate_Nuts()
         {
             // Tries random cells again and again until three balls have targets; a cell qualifies
-            // if CheckSimpleBlock accepts it or its matrix value contains "Cry". No ball is made
-            // while no cell qualifies.
-            if (_generated_ball < 3 && Enumerable.Range(0, GamePlay.rows * GamePlay.cols).Any(i => GamePlay.Instance.CheckSimpleBlock(i / GamePlay.cols, i % GamePlay.cols) || GamePlay._matrix[i / GamePlay.cols, i % GamePlay.cols].Contains("Cry")))
+            // if CheckSimpleBlock accepts it or its matrix value contains "Cry".
+            if (_generated_ball < 3)
             {
                 int _gen_row = MainPage.ran.Next(0, GamePlay.rows);
                 int _gen_col = MainPage.ran.Next(0, GamePlay.cols);

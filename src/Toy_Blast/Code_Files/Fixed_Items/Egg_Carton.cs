@@ -146,18 +146,18 @@ namespace Toy_Blast.Code_Files.Fixed_Items
         /// </summary>
         public void Egg_Code()
         {
-            is_egg_generated = true;
-            _generated_ball = 0;
-            Generate_Eggs();
-            // With no cell to take an egg, the eggs stay in the carton and the job is done.
-            if (_generated_ball == 0)
+            // With no cell to take an egg, Generate_Eggs would never end: the eggs stay in the
+            // carton and the job is done.
+            if (!Enumerable.Range(0, GamePlay.rows * GamePlay.cols).Any(i => GamePlay.Instance.CheckSimpleBlock(i / GamePlay.cols, i % GamePlay.cols)))
             {
-                is_egg_generated = false;
                 GamePlay.Instance._listOfMatrixUpdation.Remove(GamePlay.Instance._listOfMatrixUpdation.Find(x => x.row == Row && x.col == Col));
                 if (GamePlay.Instance._listOfMatrixUpdation.Count == 0)
                     GamePlay.Instance.Rearrange_finish();
                 return;
             }
+            is_egg_generated = true;
+            _generated_ball = 0;
+            Generate_Eggs();
             _generated_ball = 0;
             // Each egg scales to 1 over 1 s while, in sequence, it rises 50 px in 0.25 s and then
             // flies to its cell in 0.75 s. The two timings add up to the same 1 s.
@@ -168,8 +168,8 @@ namespace Toy_Blast.Code_Files.Fixed_Items
         public void Generate_Eggs()
         {
             // Keeps drawing random cells until all four eggs have a cell that CheckSimpleBlock
-            // accepts, while there is such a cell.
-            if (_generated_ball < 4 && Enumerable.Range(0, GamePlay.rows * GamePlay.cols).Any(i => GamePlay.Instance.CheckSimpleBlock(i / GamePlay.cols, i % GamePlay.cols)))
+            // accepts.
+            if (_generated_ball < 4)
             {
                 int _gen_row = MainPage.ran.Next(0, GamePlay.rows);
                 int _gen_col = MainPage.ran.Next(0, GamePlay.cols);
