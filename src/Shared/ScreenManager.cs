@@ -439,7 +439,7 @@ namespace Shared
         {
             if (isReward_load)
             {
-                var tween = (TweenEngine.Tween.to(_tweenObject, 0, 1f)
+                var tween = (TweenEngine.Tween.to(_tweenObject, (int)TweenEngine.TweenMemberType.Location_X, 1f)
                 .target(0, 0)
                 .ease(_tweenObject.Equation));
                 tween.start(tweenManager);
@@ -448,11 +448,11 @@ namespace Shared
             {
                 // Slides the object to (0,0) in 0.5 s, holds it there 2 s, then sends it to
                 // (-510,-510) to hide it. The reward version only slides in and stays.
-                var tween1 = (TweenEngine.Tween.to(_tweenObject, 0, 0.5f)
+                var tween1 = (TweenEngine.Tween.to(_tweenObject, (int)TweenEngine.TweenMemberType.Location_X, 0.5f)
                  .target(0, 0)
                  .ease(_tweenObject.Equation));
 
-                var tween2 = (TweenEngine.Tween.to(_tweenObject, 0, 0.5f)
+                var tween2 = (TweenEngine.Tween.to(_tweenObject, (int)TweenEngine.TweenMemberType.Location_X, 0.5f)
                 .target(-510, -510)
                 .ease(_tweenObject.Equation))
                 .Delay(2f);
@@ -470,10 +470,10 @@ namespace Shared
             _tweenObject.setScale(0f, 0f);
             TweenEngine.Timeline.createSequence().
                 beginParallel().
-                push(TweenEngine.Tween.to(_tweenObject, 3, 1.5f).target(1.5f, 1.5f).ease(TweenEngine.TweenEquations.easeOutBack)).push(TweenEngine.Tween.to(_tweenObject, 5, 1.5f).target(1f).ease(TweenEngine.TweenEquations.easeNone)).
+                push(TweenEngine.Tween.to(_tweenObject, TweenEngine.TweenAccesors.SCALE, 1.5f).target(1.5f, 1.5f).ease(TweenEngine.TweenEquations.easeOutBack)).push(TweenEngine.Tween.to(_tweenObject, 5, 1.5f).target(1f).ease(TweenEngine.TweenEquations.easeNone)).
                 end().
                 beginParallel().
-                push(TweenEngine.Tween.to(_tweenObject, 1, 1f).target(target.X, target.Y).ease(TweenEngine.TweenEquations.easeInSine)).push(TweenEngine.Tween.to(_tweenObject, 3, 1f).target(scale, scale).ease(TweenEngine.TweenEquations.easeInSine))
+                push(TweenEngine.Tween.to(_tweenObject, TweenEngine.TweenAccesors.POSITION, 1f).target(target.X, target.Y).ease(TweenEngine.TweenEquations.easeInSine)).push(TweenEngine.Tween.to(_tweenObject, TweenEngine.TweenAccesors.SCALE, 1f).target(scale, scale).ease(TweenEngine.TweenEquations.easeInSine))
                 .
                 end().
                 start(tweenManager);
@@ -483,9 +483,9 @@ namespace Shared
         {
             // The sprite grows to full size, then flies to the target while fading out.
             TweenEngine.Timeline.createSequence().
-                push(TweenEngine.Tween.to(_tweenObject, 3, 1f).target(1f, 1f).ease(TweenEngine.TweenEquations.easeOutBack)).
+                push(TweenEngine.Tween.to(_tweenObject, TweenEngine.TweenAccesors.SCALE, 1f).target(1f, 1f).ease(TweenEngine.TweenEquations.easeOutBack)).
                 beginParallel().
-                push(TweenEngine.Tween.to(_tweenObject, 1, 0.75f).target(target.X, target.Y).ease(TweenEngine.TweenEquations.easeInSine)).push(TweenEngine.Tween.to(_tweenObject, 5, 0.75f).target(0).ease(TweenEngine.TweenEquations.easeInSine))
+                push(TweenEngine.Tween.to(_tweenObject, TweenEngine.TweenAccesors.POSITION, 0.75f).target(target.X, target.Y).ease(TweenEngine.TweenEquations.easeInSine)).push(TweenEngine.Tween.to(_tweenObject, 5, 0.75f).target(0).ease(TweenEngine.TweenEquations.easeInSine))
                 .
                 end().
                 start(tweenManager);
@@ -508,7 +508,7 @@ namespace Shared
             _tweenObject.setScale(0.5f, 0.5f);
             if (isRotateBolck)
             {
-                var tween = (TweenEngine.Tween.to(_tweenObject, 3, 1f)
+                var tween = (TweenEngine.Tween.to(_tweenObject, TweenEngine.TweenAccesors.SCALE, 1f)
                 .target(0.3f, 0.3f)
                 .ease(TweenEngine.TweenEquations.easeNone)).Delay(0f).repeatYoyo(100, 0f);
                 tween.start(tweenManager);
@@ -518,7 +518,7 @@ namespace Shared
 
                 TweenEngine.Timeline.createParallel().
                beginParallel().
-               push(TweenEngine.Tween.to(_tweenObject, 1, 1f).target(target.X, target.Y).ease(TweenEngine.TweenEquations.easeNone)).push(TweenEngine.Tween.to(_tweenObject, 3, 2f).target(0.1f, 0.1f).ease(TweenEngine.TweenEquations.easeNone)).
+               push(TweenEngine.Tween.to(_tweenObject, TweenEngine.TweenAccesors.POSITION, 1f).target(target.X, target.Y).ease(TweenEngine.TweenEquations.easeNone)).push(TweenEngine.Tween.to(_tweenObject, TweenEngine.TweenAccesors.SCALE, 2f).target(0.1f, 0.1f).ease(TweenEngine.TweenEquations.easeNone)).
                end().Delay(0f).repeat(100, 0f)
                .
                start(tweenManager);
