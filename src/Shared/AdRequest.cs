@@ -91,7 +91,6 @@ namespace Shared
             }
             finally 
             {               
-                var fred =  response;
                 // Set once the response is read, and also when the request fails.
                 IsResponseCome = true;
 
@@ -129,7 +128,7 @@ namespace Shared
             {
                 
             }
-            finally { var fred = response; }
+            finally { }
         }
 
        

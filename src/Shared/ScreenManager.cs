@@ -745,7 +745,6 @@ namespace Shared
 
         private void ShowExitDialog()
         {
-            String dialogMessage = String.Format("Do You Want to Exit?", Environment.NewLine);
             // The dialog must be shown on Android's UI thread, not the game thread, which is why
             // it is shown through RunOnUiThread. "Yes" sends the app to the background instead of
             // ending it.
