@@ -752,7 +752,7 @@ namespace Shared
             alert.SetTitle("Do you want to exit ?");
             alert.SetPositiveButton("Yes", (senderAlert, args) =>
             {
-                ((Android.App.Activity)Microsoft.Xna.Framework.Game.Activity).MoveTaskToBack(true);
+                Microsoft.Xna.Framework.Game.Activity.MoveTaskToBack(true);
             });
             alert.SetNegativeButton("No", (senderAlert, args) =>
             {
