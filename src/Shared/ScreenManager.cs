@@ -45,12 +45,12 @@ namespace Shared
         public static SpriteFont GameFont;
         public static SpriteFont ArialFont;
 
-        public static GestureSample gesture1;
+        public static GestureSample gesture;
         public Texture2D blank;
 
         public static Texture2D massageBox;
 
-        public static MouseState mouseState1;
+        public static MouseState mouseState;
 
         public TweenEngine.TweenManager tweenManager;
 
@@ -606,8 +606,8 @@ namespace Shared
         public bool checkPoints(Rectangle rectangleName)
         {
             // Taps are in screen pixels. They are turned into canvas units through the camera
-            // before testing against layout rectangles. Uses the last gesture stored in gesture1.
-            Vector2 final_pos = _camera.ScreenToWorld(gesture1.Position);
+            // before testing against layout rectangles. Uses the last gesture stored in gesture.
+            Vector2 final_pos = _camera.ScreenToWorld(gesture.Position);
             if (rectangleName.Contains(Convert.ToInt32(final_pos.X), Convert.ToInt32(final_pos.Y)))
             {
                 return true;
@@ -617,7 +617,7 @@ namespace Shared
 
         public bool checkPoints(Vector2 vectorName, int assets_Width, int assets_height)
         {
-            Vector2 final_pos = _camera.ScreenToWorld(gesture1.Position);
+            Vector2 final_pos = _camera.ScreenToWorld(gesture.Position);
             // The edges are strict, so a tap exactly on the left or top edge misses, unlike
             // Rectangle.Contains.
             if (((final_pos.X > vectorName.X) && (final_pos.X < (vectorName.X + assets_Width))))

@@ -924,11 +924,11 @@ namespace Shared {
 		{
 			get
 			{
-				return ScreenManager.gesture1;
+				return ScreenManager.gesture;
 			}
 			protected set
 			{
-				ScreenManager.gesture1 = value;
+				ScreenManager.gesture = value;
 			}
 		}
 
@@ -936,11 +936,11 @@ namespace Shared {
 		{
 			get
 			{
-				return ScreenManager.mouseState1;
+				return ScreenManager.mouseState;
 			}
 			protected set
 			{
-				ScreenManager.mouseState1 = value;
+				ScreenManager.mouseState = value;
 			}
 		}
 
