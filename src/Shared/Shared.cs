@@ -659,9 +659,9 @@ namespace Shared {
 			Toy_Blast.GamePlay.Instance.screenManager.skeletonRenderer.Draw(skeleton);
 			Toy_Blast.GamePlay.Instance.screenManager.skeletonRenderer.End();
 
-			Microsoft.Xna.Framework.Matrix Transformation1 = Toy_Blast.GamePlay.Instance.screenManager._camera.GetViewMatrix(new Microsoft.Xna.Framework.Vector2(0, 0));
+			Microsoft.Xna.Framework.Matrix cameraView = Toy_Blast.GamePlay.Instance.screenManager._camera.GetViewMatrix(new Microsoft.Xna.Framework.Vector2(0, 0));
 
-			spriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, null, null, null, null, null, Transformation1);
+			spriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, null, null, null, null, null, cameraView);
 
 		}
 
