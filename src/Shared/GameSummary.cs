@@ -155,7 +155,7 @@ namespace Shared
 			screenManager.tweenManager.killTarget(_tweenObject);
 			_tweenObject.Equation = TweenEquations.easeOutElastic;
 			_tweenObject.Location = Vector2(-500, 0);
-			screenManager.UpdateTween(_tweenObject, 0, 1, 500);
+			screenManager.UpdateTween(_tweenObject, (int)TweenMemberType.Location_X, 1, 500);
 			base.ReInitialize();
 		}
 
@@ -200,7 +200,7 @@ namespace Shared
 								screenManager.tweenManager.killTarget(_tweenObject);
 								_tweenObject.Equation = TweenEquations.easeInOutElastic;
 								_tweenObject.Location = Vector2(0, 0);
-								screenManager.UpdateTween(_tweenObject, 0, 1, 600);
+								screenManager.UpdateTween(_tweenObject, (int)TweenMemberType.Location_X, 1, 600);
 							}
 						}
 					}

@@ -115,7 +115,7 @@ namespace Shared
             clickedButton = -1;
             _tweenObject.Equation = TweenEquations.easeOutBack;
             _tweenObject.Location = new Vector2(0, -600);
-            screenManager.UpdateTweenTarget(_tweenObject, 1, 1f, 0);
+            screenManager.UpdateTweenTarget(_tweenObject, (int)TweenMemberType.Location_Y, 1f, 0);
             base.ReInitialize();
         }
 
@@ -267,7 +267,7 @@ namespace Shared
                                 screenManager.tweenManager.killTarget(_tweenObject);
                                 _tweenObject.Equation = TweenEquations.easeInOutElastic;
                                 _tweenObject.Location = new Vector2(0, 0);
-                                screenManager.UpdateTweenTarget(_tweenObject, 1, 1f, 850);
+                                screenManager.UpdateTweenTarget(_tweenObject, (int)TweenMemberType.Location_Y, 1f, 850);
                             }
                         }
                     }

@@ -41,7 +41,7 @@ namespace Shared
             can_touch_detect = false;
             _tween.Location = new Vector2(0, -500);
             _tween.Equation = TweenEquations.easeOutBack;
-            screenManager.UpdateTweenTarget(_tween, 1, 1f, 0);
+            screenManager.UpdateTweenTarget(_tween, (int)TweenMemberType.Location_Y, 1f, 0);
             base.ReInitialize();
         }
         public override void Update(GameTime gameTime)

@@ -42,7 +42,7 @@ namespace Shared
             video_frame = 1;
             _tween.Location = new Vector2(0, -500);
             _tween.Equation = TweenEquations.easeOutBack;
-            screenManager.UpdateTweenTarget(_tween, 1, 1f, 0);
+            screenManager.UpdateTweenTarget(_tween, (int)TweenMemberType.Location_Y, 1f, 0);
             base.ReInitialize();
         }
         public override void Draw(GameTime gameTime)
