@@ -371,7 +371,6 @@ namespace Shared
         private void Load_Files_Per_Mode()
         {
             Toy_Blast.GamePlay._sprites.Clear();
-            SpriteReader.PList Plist1 = new SpriteReader.PList();
             SpriteReader.PList framesPlist = new SpriteReader.PList();
             string[] spritesheets = new string[6] { "_images.xml", "animation.xml", "BigTNT.xml", "FrozenCoin.xml", "bubble_animation.xml", "numbers.xml" };
             for (int k = 0; k < spritesheets.Length; k++)
@@ -402,7 +401,6 @@ namespace Shared
         /// </summary>
         void LoadNewPlist()
         {
-            SpriteReader.PList Plist1 = new SpriteReader.PList();
             SpriteReader.PList framesPlist = new SpriteReader.PList();
             string[] spritesheets = new string[1]{"Content\\XML_Files\\480X320_3.xml"};
             for (int k = 0; k < spritesheets.Length; k++)
