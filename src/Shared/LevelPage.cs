@@ -1032,7 +1032,7 @@ namespace Shared
                                         Toy_Blast.GamePlay.levelNumber = calculateLevel;
                                         screenManager.setCurrentScreen(Toy_Blast.GamePlay.Instance);
                                     }
-                                    else if (screenManager.checkPoints(new Rectangle((int)(_close_button_position.X), (int)(_close_button_position.Y), _textures[10].Width, _textures[10].Height)))
+                                    else if (screenManager.checkPoints(new Rectangle(_close_button_position.X, _close_button_position.Y, _textures[10].Width, _textures[10].Height)))
                                     {
                                         AudioManager.PlaySound("click");
                                         isTap = false;
