@@ -209,7 +209,7 @@ namespace Shared
             }
             int total = 0;
             current_episode = 0;
-            bool flag = false;
+            bool episodeFound = false;
             // Walks the running totals of levels per episode (100, 200, ... 630) to find the first
             // episode whose total reaches the player's level; level 100 lands in episode 0 and
             // level 101 in episode 1.
@@ -219,12 +219,12 @@ namespace Shared
                 if (actualLevel <= total)
                 {
                     current_episode = i;
-                    flag = true;
+                    episodeFound = true;
                     break;
                 }
             }
             // A level past every episode's total keeps the player on the last episode.
-            if(!flag)
+            if(!episodeFound)
             {
                 current_episode = Max_Level_per_episode.Length - 1;
             }
@@ -386,12 +386,12 @@ namespace Shared
                     object obj = null;
                     outputPlist.TryGetValue("frame", out obj);
                     var outobj = obj as string;
-                    object obj1 = null;
-                    outputPlist.TryGetValue("rotated", out obj1);
+                    object rotated = null;
+                    outputPlist.TryGetValue("rotated", out rotated);
                     // Frames from the bubble sheet are flagged so they can be handled apart from
                     // the rest.
                     bool isBubble = spritesheets[k] == "bubble_animation.xml";
-                    Toy_Blast.GamePlay._sprites.Add(name, new SpriteReader.SpriteFrame(outobj, (bool)obj1, false, isBubble));
+                    Toy_Blast.GamePlay._sprites.Add(name, new SpriteReader.SpriteFrame(outobj, (bool)rotated, false, isBubble));
                 }
             }
         }
@@ -416,9 +416,9 @@ namespace Shared
                     object obj = null;
                     outputPlist.TryGetValue("textureRect", out obj);
                     var outobj = obj as string;
-                    object obj1 = null;
-                    outputPlist.TryGetValue("textureRotated", out obj1);
-                    Toy_Blast.GamePlay._sprites.Add(name, new SpriteReader.SpriteFrame(outobj, (bool)obj1, false, false));
+                    object rotated = null;
+                    outputPlist.TryGetValue("textureRotated", out rotated);
+                    Toy_Blast.GamePlay._sprites.Add(name, new SpriteReader.SpriteFrame(outobj, (bool)rotated, false, false));
                 }
             }
         }
@@ -904,7 +904,7 @@ namespace Shared
 
             //powers
             spriteBatch.Draw(_textures[3], new Vector2(Device_Width / 2, 505) + t, null, Color.White, 0, new Vector2(_textures[3].Width / 2, _textures[3].Height / 2), new Vector2(0.95f, 0.95f));
-            string[] k = new string[3] { "Rotor", "Bomb", "Collect_Color_Blast" };
+            string[] powerSpriteNames = new string[3] { "Rotor", "Bomb", "Collect_Color_Blast" };
             float[] powerScale = new float[] { 0.42f, 0.47f, 0.37f };
             // Booster slots are 80 pixels apart from x 158. The tap boxes in updateLevel use the
             // same layout in portrait.
@@ -913,7 +913,7 @@ namespace Shared
                 if (is_active_power[i])
                 {
                     spriteBatch.Draw(_textures[2], new Vector2(158 + i * 80, 507) + t, null, Color.White, 0, new Vector2(_textures[2].Width / 2, _textures[2].Height / 2), 0.6f + scale);
-                    spriteBatch.Draw(_textures[13], new Vector2(158 + i * 80, 505) + t, new Rectangle?(Toy_Blast.GamePlay._sprites[k[i]]._source), Color.White, Toy_Blast.GamePlay._sprites[k[i]].angle, Toy_Blast.GamePlay._sprites[k[i]].center, powerScale[i] + scale);
+                    spriteBatch.Draw(_textures[13], new Vector2(158 + i * 80, 505) + t, new Rectangle?(Toy_Blast.GamePlay._sprites[powerSpriteNames[i]]._source), Color.White, Toy_Blast.GamePlay._sprites[powerSpriteNames[i]].angle, Toy_Blast.GamePlay._sprites[powerSpriteNames[i]].center, powerScale[i] + scale);
                     // A selected booster shows a tick; an unselected one shows its remaining
                     // count, or a plus sign when none are left.
                     if (selected_power[i])
