@@ -241,14 +241,14 @@ namespace Shared
                 {
                     Keys = null
                 };
-                PlayFabClientAPI.GetUserDataAsync(request).ContinueWith(OnGetDataComplete1);
+                PlayFabClientAPI.GetUserDataAsync(request).ContinueWith(OnGetProfilePictureComplete);
             }
             catch { }
 
 
         }
 
-        private void OnGetDataComplete1(System.Threading.Tasks.Task<PlayFabResult<GetUserDataResult>> task)
+        private void OnGetProfilePictureComplete(System.Threading.Tasks.Task<PlayFabResult<GetUserDataResult>> task)
         {
             if (task.Result.Result != null)//if task successful
             {
