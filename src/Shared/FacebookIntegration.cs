@@ -81,8 +81,7 @@ namespace Shared
             #region Login Button part
 
             BtnFBLogin = new LoginButton(activity);//Instantiating Login button
-            LoginButton btn = BtnFBLogin;
-            btn.SetReadPermissions(new List<string>() { "public_profile" });//For Mention Required Fileds from Facebook
+            BtnFBLogin.SetReadPermissions(new List<string>() { "public_profile" });//For Mention Required Fileds from Facebook
 
             mFBCallManager = CallbackManagerFactory.Create();
             // Login results only arrive if the activity forwards its activity results to
@@ -233,10 +232,7 @@ namespace Shared
         {
            try
             {
-                List<string> Keys = new List<string>();
-                Keys.Add("profile_picture");
-
-                // Keys is null, so every stored key is requested. The local Keys list is not used.
+                // Keys is null, so every stored key is requested.
                 var request = new GetUserDataRequest() 
                 {
                     Keys = null
@@ -367,7 +363,6 @@ namespace Shared
         {
             try
             {
-                List<string> Keys = new List<string>();
                 var request = new GetUserDataRequest()
                 {
                     Keys = null
