@@ -214,8 +214,7 @@ namespace Shared
 		public override void Draw(GameTime gameTime)
 		{
 			spriteBatch.Draw(screenManager.blank, Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.75f);
-			bool mode = isLevelComplete;
-			switch (mode)
+			switch (isLevelComplete)
 			{
 				case true:
 					DrawCompleteAlertScreen();
