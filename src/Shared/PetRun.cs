@@ -59,17 +59,17 @@ namespace Shared
         /// The three named strings select toys 0 to 2. Any other string selects toy 3, so
         /// _listof_toys needs at least four entries.
         /// </summary>
-        public PetRun(string index, float x, float y)
+        public PetRun(string toyType, float x, float y)
         {
-            if (index == "Move_Toy_One")
+            if (toyType == "Move_Toy_One")
             {
                 Toy_Name = GamePlay.Instance._listof_toys[0].ToyName();
             }
-            else if (index == "Move_Toy_Two")
+            else if (toyType == "Move_Toy_Two")
             {
                 Toy_Name = GamePlay.Instance._listof_toys[1].ToyName();
             }
-            else if (index == "Move_Toy_Three")
+            else if (toyType == "Move_Toy_Three")
             {
                 Toy_Name = GamePlay.Instance._listof_toys[2].ToyName();
             }
