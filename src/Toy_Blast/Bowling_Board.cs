@@ -258,11 +258,11 @@ namespace Toy_Blast
                     GamePlay.Instance.screenManager.tweenManager.killTarget(_tween);
                     _tween.Location = Vector2(10, 0);
 
-                    Tween.to(_tween, 2, 0.3f).ease(TweenEquations.easeOutBack).target(0, 0).start(GamePlay.Instance.screenManager.tweenManager);
+                    Tween.to(_tween, (int)TweenMemberType.Location_XY, 0.3f).ease(TweenEquations.easeOutBack).target(0, 0).start(GamePlay.Instance.screenManager.tweenManager);
                     GamePlay.Instance.screenManager.tweenManager.killTarget(_tween_pin);
                     _tween_pin.Location = Vector2(15, 0);
 
-                    Tween.to(_tween_pin, 2, 0.4f).ease(TweenEquations.easeOutBack).target(0, 0).start(GamePlay.Instance.screenManager.tweenManager);
+                    Tween.to(_tween_pin, (int)TweenMemberType.Location_XY, 0.4f).ease(TweenEquations.easeOutBack).target(0, 0).start(GamePlay.Instance.screenManager.tweenManager);
                     
                     if (_listOfPins.Count==0)
                     {

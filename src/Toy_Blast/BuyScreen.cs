@@ -59,7 +59,7 @@ namespace Toy_Blast
             _tween = new TweenObject();
             _tween.Location = Vector2(0, -300);
             _tween.Equation = TweenEquations.easeOutBack;
-            Tween.to(_tween, 1, 1f).target(0).ease(_tween.Equation).start(this.screenManager.tweenManager);
+            Tween.to(_tween, (int)TweenMemberType.Location_Y, 1f).target(0).ease(_tween.Equation).start(this.screenManager.tweenManager);
             base.ReInitialize();
         }
 

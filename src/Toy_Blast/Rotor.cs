@@ -57,7 +57,7 @@ namespace Toy_Blast
                 can_update = false;
                 tweenManager.killTarget(_rotate);
                 _rotate.Location = Vector2(0, 0);
-                Tween.to(_rotate, 0, 2f).ease(_rotate.Equation).target(360f).start(tweenManager);
+                Tween.to(_rotate, (int)TweenMemberType.Location_X, 2f).ease(_rotate.Equation).target(360f).start(tweenManager);
             }
             else
             {

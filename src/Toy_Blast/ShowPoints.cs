@@ -58,9 +58,9 @@ namespace Toy_Blast
             // Scales up to 0.45 in 0.5 s. Then, in parallel, it zig-zags 100 px upward over 2 s
             // and fades over 1.25 s.
             Timeline timeline = Timeline.createSequence().beginSequence()
-            .push(Tween.to(_number_show, 3, 0.5f).target(0.45f, 0.45f).ease(TweenEquations.easeNone))
+            .push(Tween.to(_number_show, TweenEngine.TweenAccesors.SCALE, 0.5f).target(0.45f, 0.45f).ease(TweenEquations.easeNone))
             .beginParallel()
-            .push(Tween.to(_number_show, 1, 2).target(_number_show.getPosition().X + 10, _number_show.getPosition().Y - 100).ease(TweenEquations.easeNone)
+            .push(Tween.to(_number_show, TweenEngine.TweenAccesors.POSITION, 2).target(_number_show.getPosition().X + 10, _number_show.getPosition().Y - 100).ease(TweenEquations.easeNone)
             .waypoint(_number_show.getPosition().X + 10, _number_show.getPosition().Y - 10)
             .waypoint(_number_show.getPosition().X, _number_show.getPosition().Y - 20)
             .waypoint(_number_show.getPosition().X + 10, _number_show.getPosition().Y - 40)

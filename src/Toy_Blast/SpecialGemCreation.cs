@@ -61,7 +61,7 @@ namespace Toy_Blast
                 GamePlay._block_type_matrix[_blocks[i].Row, _blocks[i].Col] = "";
                 GamePlay._matrix[_blocks[i].Row, _blocks[i].Col] = "Blank";
                 GamePlay.Instance._bombMovesMatrix[_blocks[i].Row, _blocks[i].Col] = -1;
-                GamePlay.Instance.UpdateTween(_tweens_object[i], 1, 0.5f, final, TweenEquations.easeInBack);
+                GamePlay.Instance.UpdateTween(_tweens_object[i], TweenEngine.TweenAccesors.POSITION, 0.5f, final, TweenEquations.easeInBack);
             }
             // Transparency only affects the backing sprite in Draw's first loop; merges hide it.
             if (is_merge_special)

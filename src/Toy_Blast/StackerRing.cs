@@ -200,7 +200,7 @@ namespace Toy_Blast
         public void Fly()
         {
             // Tweens _tween toward _flying_ring_target over 1 s with the ring's elastic ease.
-            Tween.to(_tween, 2, 1f)
+            Tween.to(_tween, (int)TweenMemberType.Location_XY, 1f)
                  .ease(_tween.Equation)
                  .target( _flying_ring_target.X,  _flying_ring_target.Y)
                  .start(GamePlay.Instance.screenManager.tweenManager);
