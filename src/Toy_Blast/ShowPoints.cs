@@ -17,7 +17,7 @@ namespace Toy_Blast
     {
         int score;
         String myScore;
-        static int storer;
+        static int digitIndex;
         Vector2 position;
         TweenTexture2D _number_show;
         OnComlpete _complete_callback;
@@ -96,15 +96,15 @@ namespace Toy_Blast
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            storer = -1;
+            digitIndex = -1;
             String _image_to_load = "";
-            for (storer = 0; storer < myScore.Length; storer++)
+            for (digitIndex = 0; digitIndex < myScore.Length; digitIndex++)
             {
                 // Each digit is a separate sprite named colour plus digit; 25 in purple draws
                 // "purple2" then "purple5", 15 px apart.
-                _image_to_load = image_name + myScore.Substring(storer, 1);
+                _image_to_load = image_name + myScore.Substring(digitIndex, 1);
                 _number_show.SetImagename(_image_to_load);
-                spriteBatch.Draw(_number_show._image, _number_show.getPosition() + Vector2((storer * 15), 0), new Rectangle?(_number_show.getSource()), _number_show.getColor(), _number_show.getAngle(), _number_show.getCenter(), _number_show.getScale(), SpriteEffects.None, 0f);
+                spriteBatch.Draw(_number_show._image, _number_show.getPosition() + Vector2((digitIndex * 15), 0), new Rectangle?(_number_show.getSource()), _number_show.getColor(), _number_show.getAngle(), _number_show.getCenter(), _number_show.getScale(), SpriteEffects.None, 0f);
             }
         }
 
