@@ -65,7 +65,7 @@ namespace Toy_Blast
         private Particle GenerateNewParticle(Rectangle _texture)
         {
             // A random offset with each component in [-1.5, 1.5).
-            Vector2 position = Vector2(1.5f * (float)(MainPage.ran.NextDouble() * 2 - 1), 1.5f * (float)(MainPage.ran.NextDouble() * 2 - 1));
+            Vector2 velocity = Vector2(1.5f * (float)(MainPage.ran.NextDouble() * 2 - 1), 1.5f * (float)(MainPage.ran.NextDouble() * 2 - 1));
 
             float angle = 0;
             float angularVelocity = 0.1f * (float)(MainPage.ran.NextDouble() * 2 - 1);
@@ -73,7 +73,7 @@ namespace Toy_Blast
             float size = scale * MainPage.ran.Next(1, 5);
             // TTL is in 0..maxTTL-1. A maxTTL of 0 gives 0, and a negative maxTTL throws.
             int ttl =  MainPage.ran.Next( maxTTL);
-            return new Particle(_texture, this.position, position, angle, angularVelocity, color, size, ttl);
+            return new Particle(_texture, this.position, velocity, angle, angularVelocity, color, size, ttl);
         }
 
         public void Draw(SpriteBatch spriteBatch)
