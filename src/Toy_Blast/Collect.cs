@@ -57,7 +57,6 @@ namespace Toy_Blast
                 textureIndex = GamePlay.Instance._image_mapping_data[GamePlay.Instance._list_of_target[position].Index].texture_index;
             }
             _scale = new Vector2(GamePlay.Instance._image_mapping_data[GamePlay.Instance._list_of_target[position].Index].scale, GamePlay.Instance._image_mapping_data[GamePlay.Instance._list_of_target[position].Index].scale);
-            float _default_scale = GamePlay.Instance._list_of_target[position]._default_scale;
 
             // Pins start and end at scale 0, so only tween mode 3 controls how they look in
             // flight.
