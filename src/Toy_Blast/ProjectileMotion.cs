@@ -92,8 +92,8 @@ namespace Toy_Blast
             theta1 = Math.PI * angle / 180;
             Scale_x = (float)Math.Cos(theta1);
             Scale_y = (float)Math.Sin(theta1);
-            velocity_x = (float)((Scale_x) * power);
-            velocity_y = (float)((Scale_y) * power);
+            velocity_x = (Scale_x) * power;
+            velocity_y = (Scale_y) * power;
         }
         public void projectile_loop()
         {
