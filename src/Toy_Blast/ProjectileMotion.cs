@@ -31,7 +31,7 @@ namespace Toy_Blast
         public float currX;
         public float currY;
         double theta1;
-        float Scale_x, Scale_y;
+        float direction_x, direction_y;
         float velocity_x, velocity_y;
         float power = 0.05f;
         int counter;
@@ -90,10 +90,10 @@ namespace Toy_Blast
             // The angle is in degrees. Initial speed is angle components times power; at 45
             // degrees each is about 0.035 pixels per frame.
             theta1 = Math.PI * angle / 180;
-            Scale_x = (float)Math.Cos(theta1);
-            Scale_y = (float)Math.Sin(theta1);
-            velocity_x = (Scale_x) * power;
-            velocity_y = (Scale_y) * power;
+            direction_x = (float)Math.Cos(theta1);
+            direction_y = (float)Math.Sin(theta1);
+            velocity_x = (direction_x) * power;
+            velocity_y = (direction_y) * power;
         }
         public void projectile_loop()
         {
