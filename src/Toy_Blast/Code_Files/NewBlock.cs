@@ -122,7 +122,7 @@ namespace Toy_Blast.Code_Files
             scale = (GamePlay.Instance._image_mapping_data)[matrix_index].scale;
             // Bounce lasts 0.5 s and is staggered by a tenth of a second per piece already queued
             // in the column.
-            Tween.to(movement, 2, .5f).target(_final_position.X, _final_position.Y).ease(TweenEquations.easeOutBounce).Delay(_gap[_current_col] / 10f).start(GamePlay.Instance.screenManager.tweenManager);
+            Tween.to(movement, (int)TweenMemberType.Location_XY, .5f).target(_final_position.X, _final_position.Y).ease(TweenEquations.easeOutBounce).Delay(_gap[_current_col] / 10f).start(GamePlay.Instance.screenManager.tweenManager);
         }
         public void Start()
         {

@@ -108,9 +108,8 @@ namespace Toy_Blast.Code_Files
             _swap_matrix_index = GamePlay._matrix[_swap_row, _swap_col];
             GamePlay._matrix[_current_row, _current_col] = "Blank";
             GamePlay._matrix[_swap_row, _swap_col] = "Blank";
-            // Moves _movement.Location from zero to _final over 1 second with easeOutBack. The
-            // meaning of the argument 2 is decided by UpdateTween.
-            GamePlay.Instance.UpdateTween(_movement, 2, 1f, _final);
+            // Moves _movement.Location from zero to _final over 1 second with easeOutBack.
+            GamePlay.Instance.UpdateTween(_movement, (int)TweenMemberType.Location_XY, 1f, _final);
         }
 
         private void Initialize()

@@ -185,10 +185,10 @@ namespace Toy_Blast.Code_Files.Fixed_Items
                 return;
             }
             Generate_Nuts();
-            // Property index 2 is passed directly to the tween on the TweenObject; each ball flies
+            // Both coordinates of each ball's TweenObject are tweened together, so each ball flies
             // in a straight line for 1 s from the cannon to its cell.
             for (int _index = 0; _index < _list_of_target.Count; _index++)
-                Tween.to(_list_of_target[_index]._position, 2, 1f).ease(TweenEquations.easeNone).target(GamePlay.leftGap + _list_of_target[_index].col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + _list_of_target[_index].row * GamePlay.imageHeight + GamePlay.imageHeight / 2).start(GamePlay.Instance.screenManager.tweenManager);
+                Tween.to(_list_of_target[_index]._position, (int)TweenMemberType.Location_XY, 1f).ease(TweenEquations.easeNone).target(GamePlay.leftGap + _list_of_target[_index].col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + _list_of_target[_index].row * GamePlay.imageHeight + GamePlay.imageHeight / 2).start(GamePlay.Instance.screenManager.tweenManager);
         }
 
         public void Generate_Nuts()
