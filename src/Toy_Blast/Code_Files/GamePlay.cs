@@ -858,15 +858,15 @@ namespace Toy_Blast.Code_Files
             _tweenObject.setPosition(current);
             float scale = _tweenObject.getScale().X;
             Timeline timeline = Timeline.createParallel();
-            timeline.push(Tween.to(_tweenObject, 1, 0.8f).target(final.X, final.Y).ease(TweenEquations.easeInBack));
+            timeline.push(Tween.to(_tweenObject, TweenEngine.TweenAccesors.POSITION, 0.8f).target(final.X, final.Y).ease(TweenEquations.easeInBack));
             if (mode == 3)
             {
-                timeline.push(Tween.to(_tweenObject, 3, 0.4f).target(0.6f, 0.6f).ease(TweenEquations.easeOutBack));
-                timeline.push(Tween.to(_tweenObject, 3, 0.4f).target(_tweenObject._final_scale, _tweenObject._final_scale).ease(TweenEquations.easeNone).Delay(0.4f));
+                timeline.push(Tween.to(_tweenObject, TweenEngine.TweenAccesors.SCALE, 0.4f).target(0.6f, 0.6f).ease(TweenEquations.easeOutBack));
+                timeline.push(Tween.to(_tweenObject, TweenEngine.TweenAccesors.SCALE, 0.4f).target(_tweenObject._final_scale, _tweenObject._final_scale).ease(TweenEquations.easeNone).Delay(0.4f));
             }
             else
             {
-                timeline.push(Tween.to(_tweenObject, 3, 0.8f).target(Math.Max(scale, _tweenObject._final_scale), Math.Max(scale, _tweenObject._final_scale)).ease(TweenEquations.easeNone));
+                timeline.push(Tween.to(_tweenObject, TweenEngine.TweenAccesors.SCALE, 0.8f).target(Math.Max(scale, _tweenObject._final_scale), Math.Max(scale, _tweenObject._final_scale)).ease(TweenEquations.easeNone));
                 if (mode == 4)
                 {
                     timeline.push(Tween.to(_tweenObject, 2, 0.8f).target(MathHelper.TwoPi).ease(TweenEquations.easeNone));
