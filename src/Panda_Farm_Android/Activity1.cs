@@ -61,10 +61,10 @@ namespace Panda_Farm_Android
         {
             // Flags are OR-ed into the current value, so visibility bits already set stay set.
             var uiOptions = (int)this.Window.DecorView.SystemUiVisibility;
-            uiOptions |= (int)1;
-            uiOptions |= (int)4;
-            uiOptions |= (int)0x00000002;
-            uiOptions |= (int)0x00001000;
+            uiOptions |= 1;
+            uiOptions |= 4;
+            uiOptions |= 0x00000002;
+            uiOptions |= 0x00001000;
 
             this.Window.DecorView.SystemUiVisibility = (StatusBarVisibility)uiOptions;
         }
