@@ -40,15 +40,15 @@ namespace Panda_Farm_Android
             DBHelper.DatabaseHelperClass dbmanager = new DBHelper.DatabaseHelperClass();
             dbmanager.CreateDatabase();
 
-            var x = new Shared.Start();
-            SetContentView((View)x.Services.GetService(typeof(View)));
+            var game = new Shared.Start();
+            SetContentView((View)game.Services.GetService(typeof(View)));
 
             if (myfacebookvar == null)
             {
                 myfacebookvar = new FacebookIntegration(this);
                 myfacebookvar.FaceBookInitialization();
             }
-            x.Run();
+            game.Run();
 
             AppCenter.Start("YOUR_APPCENTER_APP_SECRET", typeof(Analytics), typeof(Crashes));
             Do_full_screen();
