@@ -276,7 +276,7 @@ namespace DBHelper
             }
         }
 
-        public void DeleteContact(int Id)
+        public void DeleteLevelInfo(int Id)
         {
             using (var dbConn = new SQLiteConnection(DB_PATH))
             {
@@ -294,7 +294,7 @@ namespace DBHelper
         /// <summary>
         /// Drop and re-create empties tblStar and resets its AutoIncrement ids.
         /// </summary>
-        public void DeleteAllContact()
+        public void DeleteAllLevelInfo()
         {
             
             using (var dbConn = new SQLiteConnection(DB_PATH))
