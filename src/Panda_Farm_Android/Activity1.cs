@@ -40,15 +40,15 @@ namespace Panda_Farm_Android
             DBHelper.DatabaseHelperClass dbmanager = new DBHelper.DatabaseHelperClass();
             dbmanager.CreateDatabase();
 
-            var x = new Shared.Start();
-            SetContentView((View)x.Services.GetService(typeof(View)));
+            var game = new Shared.Start();
+            SetContentView((View)game.Services.GetService(typeof(View)));
 
             if (myfacebookvar == null)
             {
                 myfacebookvar = new FacebookIntegration(this);
                 myfacebookvar.FaceBookInitialization();
             }
-            x.Run();
+            game.Run();
 
             AppCenter.Start("YOUR_APPCENTER_APP_SECRET", typeof(Analytics), typeof(Crashes));
             Do_full_screen();
@@ -61,10 +61,10 @@ namespace Panda_Farm_Android
         {
             // Flags are OR-ed into the current value, so visibility bits already set stay set.
             var uiOptions = (int)this.Window.DecorView.SystemUiVisibility;
-            uiOptions |= (int)1;
-            uiOptions |= (int)4;
-            uiOptions |= (int)0x00000002;
-            uiOptions |= (int)0x00001000;
+            uiOptions |= 1;
+            uiOptions |= 4;
+            uiOptions |= 0x00000002;
+            uiOptions |= 0x00001000;
 
             this.Window.DecorView.SystemUiVisibility = (StatusBarVisibility)uiOptions;
         }
