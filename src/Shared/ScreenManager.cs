@@ -439,7 +439,7 @@ namespace Shared
         {
             if (isReward_load)
             {
-                var tween = (TweenEngine.Tween.to(_tweenObject, (int)TweenEngine.TweenMemberType.Location_X, 1f)
+                var tween = (TweenEngine.Tween.to(_tweenObject, 0, 1f)
                 .target(0, 0)
                 .ease(_tweenObject.Equation));
                 tween.start(tweenManager);
@@ -448,11 +448,11 @@ namespace Shared
             {
                 // Slides the object to (0,0) in 0.5 s, holds it there 2 s, then sends it to
                 // (-510,-510) to hide it. The reward version only slides in and stays.
-                var tween1 = (TweenEngine.Tween.to(_tweenObject, (int)TweenEngine.TweenMemberType.Location_X, 0.5f)
+                var tween1 = (TweenEngine.Tween.to(_tweenObject, 0, 0.5f)
                  .target(0, 0)
                  .ease(_tweenObject.Equation));
 
-                var tween2 = (TweenEngine.Tween.to(_tweenObject, (int)TweenEngine.TweenMemberType.Location_X, 0.5f)
+                var tween2 = (TweenEngine.Tween.to(_tweenObject, 0, 0.5f)
                 .target(-510, -510)
                 .ease(_tweenObject.Equation))
                 .Delay(2f);

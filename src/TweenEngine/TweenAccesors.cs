@@ -30,8 +30,7 @@ namespace TweenEngine
     }
 
     /// <summary>
-    /// The Vector2Accessor ids, named for LevelPage. The same numbers are written out as literals
-    /// elsewhere.
+    /// The Vector2Accessor ids; Vector2Accessor says what each one moves.
     /// </summary>
     enum TweenMemberType
     {
