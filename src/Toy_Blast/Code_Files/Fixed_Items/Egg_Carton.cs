@@ -14,7 +14,7 @@ namespace Toy_Blast.Code_Files.Fixed_Items
     class Egg_Carton : FixedGrid
     {
         private List<SingleEgg> _list_of_target = new List<SingleEgg>();
-        private int _generated_ball;
+        private int _generated_egg;
         private bool is_egg_generated = false;
         public Egg_Carton(int _row, int _col, string _matrix_value)
         {
@@ -105,11 +105,11 @@ namespace Toy_Blast.Code_Files.Fixed_Items
                         // The landed egg becomes a movable "Move_Easter_Egg" piece in the board
                         // matrix.
                         GamePlay._matrix[_list_of_target[_index].row, _list_of_target[_index].col] = "Move_Easter_Egg";
-                        // _generated_ball is reused here as a count of landed eggs; it was set to
+                        // _generated_egg is reused here as a count of landed eggs; it was set to
                         // 0 in Egg_Code after target selection.
-                        _generated_ball += 1;
+                        _generated_egg += 1;
                     }
-                    if (_generated_ball == 4)
+                    if (_generated_egg == 4)
                     {
                         is_egg_generated = false;
                         // -10f + 10f cancels out, so egg 0 goes back to its original back-left
@@ -141,7 +141,7 @@ namespace Toy_Blast.Code_Files.Fixed_Items
         }
 
         /// <summary>
-        /// The order matters: Generate_Eggs uses _generated_ball as the index of the next egg to
+        /// The order matters: Generate_Eggs uses _generated_egg as the index of the next egg to
         /// target, and then the counter is cleared for the landing count in Update.
         /// </summary>
         public void Egg_Code()
@@ -156,9 +156,9 @@ namespace Toy_Blast.Code_Files.Fixed_Items
                 return;
             }
             is_egg_generated = true;
-            _generated_ball = 0;
+            _generated_egg = 0;
             Generate_Eggs();
-            _generated_ball = 0;
+            _generated_egg = 0;
             // Each egg scales to 1 over 1 s while, in sequence, it rises 50 px in 0.25 s and then
             // flies to its cell in 0.75 s. The two timings add up to the same 1 s.
             for (int _index = 0; _index < _list_of_target.Count; _index++)
@@ -169,15 +169,15 @@ namespace Toy_Blast.Code_Files.Fixed_Items
         {
             // Keeps drawing random cells until all four eggs have a cell that CheckSimpleBlock
             // accepts.
-            if (_generated_ball < 4)
+            if (_generated_egg < 4)
             {
                 int _gen_row = MainPage.ran.Next(0, GamePlay.rows);
                 int _gen_col = MainPage.ran.Next(0, GamePlay.cols);
                 if (GamePlay.Instance.CheckSimpleBlock(_gen_row, _gen_col))
                 {
-                    _list_of_target[_generated_ball].row = _gen_row;
-                    _list_of_target[_generated_ball].col = _gen_col;
-                    _generated_ball += 1;
+                    _list_of_target[_generated_egg].row = _gen_row;
+                    _list_of_target[_generated_egg].col = _gen_col;
+                    _generated_egg += 1;
                 }
                 Generate_Eggs();
             }
