@@ -515,26 +515,26 @@ namespace Shared
                 Instance.adventure_starList_[i] = 0;
             }
             DatabaseHelperClass dbHelperClass = new DatabaseHelperClass();
-            IList<tblScore> _speedList = (IList<tblScore>)dbHelperClass.ReadModeInformation();
+            IList<tblScore> _scoreList = (IList<tblScore>)dbHelperClass.ReadModeInformation();
             IList<tblStar> _starList = (IList<tblStar>)dbHelperClass.ReadLevelInformation();
             // With no rows at all, nothing is written to the database; the statics just return to
             // first-run defaults and the language slot uses -1 rather than 0.
-            if (_speedList.Count > 0)
+            if (_scoreList.Count > 0)
             {
                 // Each column is stored as text and an empty string means unset, so it falls back
                 // to a default. Any other non-numeric text makes Convert.ToInt32 throw, and
                 // nothing in this method catches it.
-                if (_speedList[0].Sound != "") settingArray[0] = Convert.ToInt32(_speedList[0].Sound); else settingArray[0] = 0;
-                if (_speedList[0].Music != "") settingArray[1] = Convert.ToInt32(_speedList[0].Music); else settingArray[1] = 0;
-                if (_speedList[0].Review != "") settingArray[2] = Convert.ToInt32(_speedList[0].Review); else settingArray[2] = 0;
-                if (_speedList[0].Launch != "") settingArray[3] = Convert.ToInt32(_speedList[0].Launch); else settingArray[3] = 0;
+                if (_scoreList[0].Sound != "") settingArray[0] = Convert.ToInt32(_scoreList[0].Sound); else settingArray[0] = 0;
+                if (_scoreList[0].Music != "") settingArray[1] = Convert.ToInt32(_scoreList[0].Music); else settingArray[1] = 0;
+                if (_scoreList[0].Review != "") settingArray[2] = Convert.ToInt32(_scoreList[0].Review); else settingArray[2] = 0;
+                if (_scoreList[0].Launch != "") settingArray[3] = Convert.ToInt32(_scoreList[0].Launch); else settingArray[3] = 0;
                 // Language defaults to -1, not 0, when empty, so an unset language stays distinct
                 // from the first language index.
-                if (_speedList[0].Language != "") settingArray[4] = Convert.ToInt32(_speedList[0].Language); else settingArray[4] = -1;
+                if (_scoreList[0].Language != "") settingArray[4] = Convert.ToInt32(_scoreList[0].Language); else settingArray[4] = -1;
                 // Only the settings row exists, so this is a first run. Three more rows are
                 // inserted so that rows 1 to 3 exist, then their coins are set: id 2 gets the
                 // current TotalCoins and ids 3 and 4 get zero.
-                if (_speedList.Count == 1)
+                if (_scoreList.Count == 1)
                 {
                     LevelNumber = 1;
                     dbHelperClass.Insert(new tblScore("1"));
@@ -544,20 +544,20 @@ namespace Shared
                     UpdateDatabaseInfo(0, 0, 3, 0);
                     UpdateDatabaseInfo(0, 0, 4, 0);
                 }
-                else if (_speedList.Count == 2)
+                else if (_scoreList.Count == 2)
                 {
-                    AssignToyBlastValues(_speedList[1]);
+                    AssignToyBlastValues(_scoreList[1]);
                 }
-                else if (_speedList.Count == 3)
+                else if (_scoreList.Count == 3)
                 {
-                    AssignToyBlastValues(_speedList[1]);
-                    AssignLevelPagePower(_speedList[2]);
+                    AssignToyBlastValues(_scoreList[1]);
+                    AssignLevelPagePower(_scoreList[2]);
                 }
-                else if (_speedList.Count == 4)
+                else if (_scoreList.Count == 4)
                 {
-                    AssignToyBlastValues(_speedList[1]);
-                    AssignLevelPagePower(_speedList[2]);
-                    AssignGamePowerStatus(_speedList[3]);
+                    AssignToyBlastValues(_scoreList[1]);
+                    AssignLevelPagePower(_scoreList[2]);
+                    AssignGamePowerStatus(_scoreList[3]);
                 }
             }
             else
