@@ -92,8 +92,8 @@ namespace Toy_Blast
             theta1 = Math.PI * angle / 180;
             direction_x = (float)Math.Cos(theta1);
             direction_y = (float)Math.Sin(theta1);
-            velocity_x = (direction_x) * power;
-            velocity_y = (direction_y) * power;
+            velocity_x = direction_x * power;
+            velocity_y = direction_y * power;
         }
         public void projectile_loop()
         {

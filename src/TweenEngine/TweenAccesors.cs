@@ -1,8 +1,9 @@
 namespace TweenEngine
 {
     /// <summary>
-    /// Names for the accessor ids, reached with "using static" (MessageBox) or in full (the fixed
-    /// items). It is a class, not a namespace, so that it can hold constants.
+    /// Names for the accessor ids, reached with "using static" (MessageBox) or in full
+    /// (TweenEngine.TweenAccesors.POSITION). It is a class, not a namespace, so that it can hold
+    /// constants.
     /// </summary>
     static class TweenAccesors
     {
